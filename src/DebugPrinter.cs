@@ -8,6 +8,13 @@ namespace pelrorix
 {
 	public static class DebugPrinter
 	{
+		// Levels that Print compares with /Level
+		public const int ERROR   = (int)LogLevel.error;
+		public const int WARNING = (int)LogLevel.warning;
+		public const int INFO    = (int)LogLevel.app;
+		public const int EVENT   = (int)LogLevel.app;
+		public const int DEBUG   = (int)LogLevel.flow;
+
 	    public static bool enableClientLog = false;
 		private static string sLogDir = "C:\\Temp";
 		private static int iLogLevel = 3;
@@ -187,6 +194,16 @@ namespace pelrorix
 				sLogLevel((LogLevel)level) + s;
 
 			PrintS(msg);
+		}
+
+		public static void Print(LogLevel level, String s)
+		{
+			Print((int)level, s);
+		}
+
+		public static void Print(LogLevel level, String format, object arg0)
+		{
+			Print((int)level, format, arg0);
 		}
 
 		public static void Print(int level, String format, object[] args)

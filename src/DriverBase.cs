@@ -650,7 +650,7 @@ namespace pelrorix
 		public void SetDeviceMsgFlag()
 		{
 			m_completedDeviceMsg = 1;
-			if (m_deviceEventCode == EFT_DEVICE_MSG_CARD_RETAINED)
+			if (m_deviceMsgCode == EFT_DEVICE_MSG_CARD_RETAINED)
 			{
 				m_cardsRetained++;
 			}
@@ -2425,7 +2425,7 @@ namespace pelrorix
 		{
 			switch (ev)
 			{
-				case FD_CONNECT:
+				case SocketHandler.FD_OPEN:
 				{
 					if (DebugPrinter.enableClientLog)
 					{
@@ -2436,7 +2436,7 @@ namespace pelrorix
 					break;
 				}
 
-				case FD_CLOSE:
+				case SocketHandler.FD_CLOSE:
 				{
 					SetState(EFT_STATUS_CLOSED);
 					if (DebugPrinter.enableClientLog)

@@ -380,6 +380,120 @@ namespace pelrorix
         public const int EFT_REASON_AUTO_CONFIRM = 4;
         public const int EFT_REASON_TIMEOUT = 5;
 
+        /******** Second names used by DriverBase and Driver ********/
+        public const int EFT_OK = EFT_E_SUCCESS;
+
+        public const int EFT_STATUS_CLOSED = EFT_S_IDLE;
+        public const int EFT_STATUS_CONNECTING = EFT_S_CONNECTION_PENDING;
+        public const int EFT_STATUS_OPEN = EFT_S_CONNECTED;
+        public const int EFT_STATUS_BUSY = EFT_S_OPERATION_PENDING;
+        public const int EFT_STATUS_ERROR = EFT_S_EXCEPTION;
+        public const int EFT_STATUS_DONE = EFT_S_PREPARED;
+
+        public const int EFT_COMPLETED_NONE = EFT_CC_NO_RESPONSE;
+        public const int EFT_COMPLETED_OPEN = EFT_CC_OPEN;
+        public const int EFT_COMPLETED_CLOSE = EFT_CC_CLOSE;
+        public const int EFT_COMPLETED_START = EFT_CC_TRANSACTION;
+        public const int EFT_COMPLETED_RELEASE = EFT_CC_COMMIT;
+        public const int EFT_COMPLETED_RELEASEP = EFT_CC_PARTIAL_COMMIT;
+        public const int EFT_COMPLETED_STATUS = EFT_CC_QUERY_STATUS;
+        public const int EFT_COMPLETED_BALANCE = EFT_CC_BALANCE;
+        public const int EFT_COMPLETED_DEVICECTRL = EFT_CC_DEVICE_CONTROL;
+        public const int EFT_COMPLETED_ICCCTRL = EFT_CC_ICC_CONTROL;
+        public const int EFT_COMPLETED_VALIDATION = EFT_CC_VALIDATION;
+        public const int EFT_COMPLETED_DEVICEACCESS = EFT_CC_DEVICE_ACCESS;
+        public const int EFT_COMPLETED_PRINT = EFT_CC_PRINT;
+        public const int EFT_COMPLETED_UNKNOWN = -1;
+
+        public const int EFT_ME_STATUS_CHANGE = EFT_ME_OnStatusChange;
+        public const int EFT_ME_ON_ERROR = EFT_ME_OnError;
+        public const int EFT_ME_COMMAND_COMPLETE = EFT_ME_OnCommandComplete;
+        public const int EFT_ME_DEVICE_EVENT = EFT_ME_OnDeviceEvent;
+        public const int EFT_ME_DEVICE_MSG = EFT_ME_OnDeviceMsg;
+
+        public const int EFT_OPERATION_IDLE = EFT_OPST_IDLE;
+        public const int EFT_OPERATION_PENDING = EFT_OPST_PROCESSING;
+
+        public const int EFT_PROP_TABLE_DEVICE_INFO = EFT_PT_TRMInfo;
+        public const int EFT_PROP_TABLE_GENERIC_DEVICE = EFT_PT_BrandInfo;
+        public const int EFT_PROP_TABLE_EXTRA_VALUES_RPT = EFT_PT_ep2sbbRPT;
+        public const int EFT_PROP_TABLE_PARAMETER = EFT_PT_PayAtTable;
+        public const int EFT_PROP_TABLE_GENERIC_IFSF = EFT_PT_IFSF;
+        public const int EFT_PROP_TABLE_GENERIC_DIALOG = EFT_PT_Dialog;
+        public const int EFT_PROP_TABLE_GENERIC_SIXPAY = EFT_PT_Saferpay;
+
+        public const int EFT_PROP_INDEX_DEVICE_INFO_CTLESS_PPVER = EFT_PE_TRMIDvPPVers;
+        public const int EFT_PROP_INDEX_DEVICE_INFO_CTLESS_PPSEC = EFT_PE_TRMIDvPPSec;
+        public const int EFT_PROP_INDEX_DEVICE_INFO_CTLESS_MCRPRODVER = EFT_PE_TRMIDvMcrProdVer;
+        public const int EFT_PROP_INDEX_DEVICE_INFO_CTLESS_MCRSEC = EFT_PE_TRMIDvMcrSec;
+        public const int EFT_PROP_INDEX_DEVICE_INFO_CTLESS_MCRKRYPTO = EFT_PE_TRMIDvMcrKrypto;
+        public const int EFT_PROP_INDEX_DEVICE_INFO_CTLESS_READER_READICC = EFT_PE_TRMIReaderReadICC;
+        public const int EFT_PROP_INDEX_DEVICE_INFO_CTLESS_READER_INSERTCARDS = EFT_PE_TRMIReaderInsertCards;
+        public const int EFT_PROP_INDEX_DEVICE_INFO_CTLESS_SERIAL = EFT_PE_TRMICtlessSer;
+        public const int EFT_PROP_INDEX_DEVICE_INFO_CTLESS_PRODDATE = EFT_PE_TRMICtlessProdDate;
+        public const int EFT_PROP_INDEX_DEVICE_INFO_CTLESS_HWVERS = EFT_PE_TRMICtlessHwVers;
+
+        public const int EFT_IFSF_PLU = EFT_PE_IFSFProductCodeScheme;
+        public const int EFT_IFSF_SALESITEM_ID = EFT_PE_PetrolSalesItemId;
+        public const int EFT_IFSF_PRODUCTCODE = EFT_PE_PetrolProductCode;
+        public const int EFT_IFSF_SALESITEM_AMOUNT = EFT_PE_PetrolSalesItemAmount;
+        public const int EFT_IFSF_SALESITEM_UNITMEASURE = EFT_PE_PetrolUnitMeasure;
+        public const int EFT_IFSF_SALESITEM_UNITPRICE = EFT_PE_PetrolUnitPrice;
+        public const int EFT_IFSF_SALESITEM_QUANTITY = EFT_PE_PetrolQuantity;
+        public const int EFT_IFSF_SALESITEM_TAXCODE = EFT_PE_IFSFTaxCode;
+        public const int EFT_IFSF_ADDITIONAL_PRODUCT_CODE = EFT_PE_PetrolAdditionalProductCode;
+        public const int EFT_IFSF_SALESITEM_DISCOUNT_AMOUNT = EFT_PE_PetrolDiscountAmount;
+        public const int EFT_IFSF_SALESITEM_DISCOUNT_ID = EFT_PE_PetrolDiscountId;
+        public const int EFT_IFSF_SALESITEM_TAXAMOUNT = EFT_PE_PetrolTaxAmount;
+        public const int EFT_IFSF_SALESITEM_LOYALTY_ID = EFT_PE_PetrolLoyaltyId;
+        public const int EFT_IFSF_SECURE_PIN_BLOCK = EFT_PE_IFSFSecurePINBlock;
+
+        public const int EFT_IFSF_EXTRA_DRIVER_NUMBER = EFT_PE_PetrolDriverNumber;
+        public const int EFT_IFSF_EXTRA_MILEAGE = EFT_PE_PetrolMileage;
+        public const int EFT_IFSF_EXTRA_FLEET_ID = EFT_PE_PetrolFleetID;
+        public const int EFT_IFSF_EXTRA_RESTRICTION_CODES = EFT_PE_PetrolRestrictionCodes;
+        public const int EFT_IFSF_EXTRA_CARNUMBER = EFT_PE_PetrolCarNumber;
+        public const int EFT_IFSF_EXTRA_ADD_INFO = EFT_PE_PetrolAdditionalInformation;
+        public const int EFT_IFSF_EXTRA_EMPLOYEE_NO = EFT_PE_PetrolEmployeeNo;
+        public const int EFT_IFSF_EXTRA_COST_CENTER = EFT_PE_PetrolCostCenter;
+        public const int EFT_IFSF_EXTRA_PROJECT_NO = EFT_PE_PetrolProjectNo;
+        public const int EFT_IFSF_EXTRA_LICENCE_PLATE = EFT_PE_PetrolLicencePlate;
+
+        public const int EFT_IFSF_DIALOG_RESOURCE = EFT_PE_DialogResource;
+        public const int EFT_IFSF_DIALOG_TIMEOUT = EFT_PE_DialogTimeout;
+        public const int EFT_IFSF_DIALOG_LANGUAGE = EFT_PE_DialogLanguage;
+        public const int EFT_IFSF_DIALOG_ITEM = EFT_PE_DialogItem;
+        public const int EFT_IFSF_DIALOG_PARAMETER_PAN_CHECK_KEY_ID = EFT_PE_DialogParameterCodeCheckKeyId;
+        public const int EFT_IFSF_DIALOG_PARAMETER_PAN_CHECK_TYPE = EFT_PE_DialogParameterCodeCheckType;
+        public const int EFT_IFSF_DIALOG_PARAMETER_PETROLCARD_DATA1 = EFT_PE_DialogParameterPetrolCardData1;
+        public const int EFT_IFSF_DIALOG_PARAMETER_PETROLCARD_DATA2 = EFT_PE_DialogParameterPetrolCardData2;
+        public const int EFT_IFSF_DIALOG_PARAMETER_PETROLCARD_DATA3 = EFT_PE_DialogParameterPetrolCardData3;
+        public const int EFT_IFSF_DIALOG_PARAMETER_REGULAR_DATA = EFT_PE_DialogParameterRegularData;
+        public const int EFT_IFSF_DIALOG_PARAMETER_REGULAR_DATA_QUERY_TYPE = EFT_PE_DialogParameterRegularDataQueryType;
+        public const int EFT_IFSF_DIALOG_PARAMETER_CC = EFT_PE_DialogCCOrderNumber;
+        public const int EFT_IFSF_DIALOG_OPCODE0 = EFT_PE_DialogCCCardReader;
+        public const int EFT_IFSF_DIALOG_OPCODE1 = EFT_PE_DialogCCCardCommand;
+        public const int EFT_IFSF_DIALOG_OPCODE2 = EFT_PE_DialogCCExecutionResource;
+        public const int EFT_IFSF_DIALOG_OPCODE3 = EFT_PE_DialogCCNegativeResource;
+        public const int EFT_IFSF_DIALOG_OPCODE4 = EFT_PE_DialogCCPositiveResource;
+        public const int EFT_IFSF_DIALOG_OPCODE5 = EFT_PE_DialogCCPreResource;
+        public const int EFT_IFSF_DIALOG_OPCODE6 = EFT_PE_DialogCCPositiveAnswer;
+
+        public const int EFT_IFSF_CC_FIRST_ORDER_NUMBER = EFT_PE_DialogCCGetFirstOrderNumber;
+        public const int EFT_IFSF_CC_NEXT_ORDER_NUMBER = EFT_PE_DialogCCGetNextOrderNumber;
+        public const int EFT_IFSF_RESPONSE_TYPE = EFT_PE_DialogCCGetResponseType;
+        public const int EFT_IFSF_RESPONSE_ATR = EFT_PE_DialogCCGetATR;
+        public const int EFT_IFSF_RESPONSE_CARD = EFT_PE_DialogCCGetCardResponse;
+        public const int EFT_IFSF_RESPONSE_UID = EFT_PE_DialogCCGetUID;
+
+        public const int EFT_IFSF_SIXPAY_REFNO = EFT_PE_SixTrxRefNum;
+        public const int EFT_IFSF_SAFERPAY_ALIAS = EFT_PE_SaferpayAlias;
+        public const int EFT_IFSF_SAFERPAY_RECURRING = EFT_PE_SaferpayRecurring;
+
+        public const int EFT_DEVICE_EVENT_CARD_READ = EFT_READER_LOADED_WITH_BRAND_INFO;
+        public const int EFT_DEVICE_EVENT_CARD_RETAINED = EFT_READER_CARD_RETENSION;
+        public const int EFT_DEVICE_MSG_CARD_RETAINED = EFT_READER_CARD_RETENSION;
+
         /******** Upper Limit ********/
         public const int EFT_TheLastElement = 0;
     }
