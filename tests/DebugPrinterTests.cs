@@ -29,7 +29,10 @@ namespace pelrorix.Tests
 				File.Delete(s_config);
 			}
 			StandIn.Eventually(() => Errors() > errorsBefore);
-			return File.ReadAllText(s_log);
+			string log = File.ReadAllText(s_log);
+			File.Delete(s_log);
+			DebugPrinter.enableClientLog = false;		// the tests after these log nothing
+			return log;
 		}
 
 		private static int Errors()
@@ -40,7 +43,6 @@ namespace pelrorix.Tests
 		[Fact]
 		public void Job24_TraceConfigWritesTheDailyLog()
 		{
-			Directory.CreateDirectory(s_traceDir);
 			string log = RunWithTrace("/TraceDir " + s_traceDir + " /Level 5", d =>
 			{
 				d.Open();
@@ -56,7 +58,6 @@ namespace pelrorix.Tests
 		[Fact]
 		public void LevelLeavesOutWhatIsAboveIt()
 		{
-			Directory.CreateDirectory(s_traceDir);
 			string log = RunWithTrace("/TraceDir " + s_traceDir + " /Level 1", d =>
 			{
 				d.Open();
