@@ -291,10 +291,10 @@ namespace pelrorix.Stubs
 
 		private void Authorise(XmlElement q, string function, int amount)
 		{
-			Card card = ReadCard(q);
-			if (card == null) { Fail(DriverConstants.EFT_E_AUTH_CARDHOLDER_TIMEOUT); return; }
-			App app = FindApp(card.Pan);
-			if (app == null) { Fail(DriverConstants.EFT_E_NO_APPLICATION); return; }
+			Card card;
+			App app;
+			if (!Identify(q, out card, out app))
+				return;
 			m_cardReads++;
 			CardRead(card, app);
 			m_pinOk++;
@@ -329,10 +329,7 @@ namespace pelrorix.Stubs
 			AddReceipt(r, "receipt-merchant", null, TransactionLines(p, lines, false));
 			if (Int(q, "petrol-mode") != 0)
 			{
-				XmlElement values = receipt.OwnerDocument.CreateElement("extra-values");
-				foreach (string pair in Setting("keyed-in").Split(';'))
-					values.SetAttribute(pair.Substring(0, pair.IndexOf(':')), pair.Substring(pair.IndexOf(':') + 1));
-				receipt.AppendChild(values);
+				receipt.AppendChild(SetPairs(receipt.OwnerDocument.CreateElement("extra-values"), Setting("keyed-in")));
 			}
 			if (Attr(q, "commit-required") == "0")
 				Count(p, amount);
@@ -486,9 +483,7 @@ namespace pelrorix.Stubs
 			{
 				XmlElement receipt = AddReceipt(r, "receipt", null, "TERMINAL INFO", "Terminal " + Setting("terminal-id"));
 				XmlElement info = (XmlElement)receipt.AppendChild(r.OwnerDocument.CreateElement("DevCmdRes"));
-				Set(info, "ErrCode", 0, "DvMcrRdCyc", m_cardReads, "DvPPKeyOKCnt", m_pinOk);
-				foreach (string pair in Setting("terminal-info").Split(';'))
-					info.SetAttribute(pair.Substring(0, pair.IndexOf(':')), pair.Substring(pair.IndexOf(':') + 1));
+				Set(SetPairs(info, Setting("terminal-info")), "ErrCode", 0, "DvMcrRdCyc", m_cardReads, "DvPPKeyOKCnt", m_pinOk);
 			}
 			else if (cls == DriverConstants.EFT_DCC_PAY_AT_THE_TABLE)
 			{
@@ -581,10 +576,10 @@ namespace pelrorix.Stubs
 
 		private void Validation(XmlElement q)
 		{
-			Card card = ReadCard(q);
-			if (card == null) { Fail(DriverConstants.EFT_E_AUTH_CARDHOLDER_TIMEOUT); return; }
-			App app = FindApp(card.Pan);
-			if (app == null) { Fail(DriverConstants.EFT_E_NO_APPLICATION); return; }
+			Card card;
+			App app;
+			if (!Identify(q, out card, out app))
+				return;
 			XmlElement r = Reply("validation-response", "application-key", app.Key, "application-name", app.Name);
 			AddReceipt(r, "receipt", null, "VALIDATION " + Attr(q, "function"), app.Name + "  " + Mask(card.Pan),
 				"Amount " + Attr(q, "currency") + " " + Money(Int(q, "amount")), "Valid until " + card.Expiry);
@@ -632,6 +627,18 @@ namespace pelrorix.Stubs
 				Track1 = track1, Track2 = track2 };
 		}
 
+		// the card and the application of its brand; fails the request when either is missing
+		private bool Identify(XmlElement q, out Card card, out App app)
+		{
+			card = ReadCard(q);
+			app = card == null ? null : FindApp(card.Pan);
+			if (card == null)
+				Fail(DriverConstants.EFT_E_AUTH_CARDHOLDER_TIMEOUT);
+			else if (app == null)
+				Fail(DriverConstants.EFT_E_NO_APPLICATION);
+			return app != null;
+		}
+
 		private App FindApp(string pan)
 		{
 			App best = null;
@@ -660,6 +667,14 @@ namespace pelrorix.Stubs
 		{
 			for (int i = 0; i < attributes.Length; i += 2)
 				e.SetAttribute((string)attributes[i], Convert.ToString(attributes[i + 1], CultureInfo.InvariantCulture));
+		}
+
+		// attributes from a setting written as name:value;name:value
+		private static XmlElement SetPairs(XmlElement e, string pairs)
+		{
+			foreach (string pair in pairs.Split(';'))
+				e.SetAttribute(pair.Substring(0, pair.IndexOf(':')), pair.Substring(pair.IndexOf(':') + 1));
+			return e;
 		}
 
 		private static XmlElement AddReceipt(XmlElement reply, string name, string turc, params string[] lines)
