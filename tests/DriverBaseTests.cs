@@ -9,15 +9,22 @@ namespace pelrorix.Tests
 	// the entry that SocketHandler calls, where no server is needed.
 	public class DriverBaseTests
 	{
+		// an async transaction that waits for the card
+		private static Driver WaitingTransaction(StandIn s)
+		{
+			Driver d = s.Driver();
+			d.Open();
+			d.Async = 1;
+			d.Transaction("debit", 100, 0);
+			return d;
+		}
+
 		[Fact]
 		public void WaitCompleteTimesOutWhenNoReplyComes()
 		{
 			using (StandIn s = new StandIn("card-wait-ms=10000"))
 			{
-				Driver d = s.Driver();
-				d.Open();
-				d.Async = 1;
-				d.Transaction("debit", 100, 0);
+				Driver d = WaitingTransaction(s);
 				Assert.Equal(DriverConstants.EFT_E_TIMEOUT, d.Complete(300));
 				Assert.Equal(DriverConstants.EFT_STATUS_BUSY, d.Status);
 				d.Abort();
@@ -29,10 +36,7 @@ namespace pelrorix.Tests
 		{
 			using (StandIn s = new StandIn("card-wait-ms=10000"))
 			{
-				Driver d = s.Driver();
-				d.Open();
-				d.Async = 1;
-				d.Transaction("debit", 100, 0);
+				Driver d = WaitingTransaction(s);
 				s.Stop();
 				Assert.Equal(DriverConstants.EFT_E_CLIENT_SOCKET_CLOSED, d.Complete(5000));
 				Assert.Equal(DriverConstants.EFT_STATUS_CLOSED, d.Status);
