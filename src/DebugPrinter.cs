@@ -37,6 +37,8 @@ namespace pelrorix
 			string fullName;
 			fullName = Path.GetDirectoryName( Assembly.GetExecutingAssembly().GetModules()[0].FullyQualifiedName );
 			fullName += "\\eftclient.cfg";
+			printQueue  = Queue.Synchronized(new Queue());
+			printSignal = new AutoResetEvent(false);
 			if (File.Exists(fullName))
 			{
 				enableClientLog = true;
@@ -91,8 +93,6 @@ namespace pelrorix
 			{
 				String version = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString();
 
-				printQueue  = Queue.Synchronized(new Queue());
-				printSignal = new AutoResetEvent(false);
 				printThread = new Thread(new ThreadStart(PrintThreadProc));
 			    printThread.Priority = ThreadPriority.BelowNormal;
 				printThread.Start();

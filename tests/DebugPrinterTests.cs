@@ -56,6 +56,19 @@ namespace pelrorix.Tests
 		}
 
 		[Fact]
+		public void AConfigThatCannotBeReadLetsTheDriverStart()
+		{
+			// a process of its own, as the printer starts once in a process; the caller holds the config open
+			string output;
+			Assert.Equal(0, JobTests.RunCaller("using System.IO; class Caller { static void Main() { " +
+				"string cfg = Path.GetDirectoryName(typeof(pelrorix.Driver).Assembly.Location) + \"\\\\eftclient.cfg\"; " +
+				"File.WriteAllText(cfg, \"/Level 5\"); " +
+				"try { using (new FileStream(cfg, FileMode.Open, FileAccess.Read, FileShare.None)) new pelrorix.Driver().Dispose(); " +
+				"System.Console.WriteLine(\"started\"); } finally { File.Delete(cfg); } } }", "", out output));
+			Assert.Equal("started", output.Trim());
+		}
+
+		[Fact]
 		public void LevelLeavesOutWhatIsAboveIt()
 		{
 			string log = RunWithTrace("/TraceDir " + s_traceDir + " /Level 1", d =>

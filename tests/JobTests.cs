@@ -575,8 +575,31 @@ namespace pelrorix.Tests
 
 		private static int RunExample(string args, out string output)
 		{
-			ProcessStartInfo info = new ProcessStartInfo("mono", "Example.exe " + args);
-			info.WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory;
+			return Run(AppDomain.CurrentDomain.BaseDirectory, "mono", "Example.exe " + args, out output);
+		}
+
+		// compiles a caller program of the source against pelrorix.dll in a folder of its own and runs it there
+		internal static int RunCaller(string source, string args, out string output)
+		{
+			string dir = Path.Combine(Path.GetTempPath(), "pelrorix-caller-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(dir);
+			try
+			{
+				File.Copy(typeof(Driver).Assembly.Location, Path.Combine(dir, "pelrorix.dll"));
+				File.WriteAllText(Path.Combine(dir, "Caller.cs"), source);
+				Assert.Equal(0, Run(dir, "mcs", "-r:pelrorix.dll Caller.cs", out output));
+				return Run(dir, "mono", "Caller.exe " + args, out output);
+			}
+			finally
+			{
+				Directory.Delete(dir, true);
+			}
+		}
+
+		private static int Run(string dir, string command, string args, out string output)
+		{
+			ProcessStartInfo info = new ProcessStartInfo(command, args);
+			info.WorkingDirectory = dir;
 			info.UseShellExecute = false;
 			info.RedirectStandardOutput = true;
 			using (Process p = Process.Start(info))
@@ -585,7 +608,7 @@ namespace pelrorix.Tests
 				bool exited = p.WaitForExit(30000);
 				if (!exited)
 					p.Kill();
-				Assert.True(exited, "the example did not exit");
+				Assert.True(exited, command + " " + args + " did not exit");
 				output = read.Result;
 				return p.ExitCode;
 			}
