@@ -95,6 +95,7 @@ namespace pelrorix
 
 				printThread = new Thread(new ThreadStart(PrintThreadProc));
 			    printThread.Priority = ThreadPriority.BelowNormal;
+				printThread.IsBackground = true;
 				printThread.Start();
 
 				Print(0, "*************************************");

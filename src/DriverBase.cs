@@ -106,6 +106,7 @@ namespace pelrorix
 				DebugPrinter.Init();
 
 				m_OnDeviceMsgThread = new Thread(new ThreadStart(OnDeviceMsgThreadProc));
+				m_OnDeviceMsgThread.IsBackground = true;
 
 				try
 		  {

@@ -64,12 +64,14 @@ public class SocketHandler
     	driverAddress = new IPEndPoint(ipAddress, port);	
 
     	thread = new Thread(new ThreadStart(run));
+    	thread.IsBackground = true;
     	thread.Start();
 	
     	sendQueue = Queue.Synchronized(new Queue());
 		sendSignal = new AutoResetEvent(false);
 		sendThread = new Thread(new ThreadStart(send));
 		sendThread.Priority = ThreadPriority.BelowNormal;
+		sendThread.IsBackground = true;
 		sendThread.Start();
 	}
 

@@ -570,6 +570,11 @@ namespace pelrorix.Tests
 				Assert.Contains("card number: 5413330089010012", output);
 				Assert.NotEqual(0, RunExample("127.0.0.1:" + s.Port + " 0", out output));
 				Assert.Contains("amount is zero", output);
+
+				// a caller that never calls Dispose exits all the same
+				Assert.Equal(0, RunCaller("class Caller { static void Main(string[] a) { pelrorix.Driver d = new pelrorix.Driver(); " +
+					"d.DriverAddress = a[0]; System.Console.WriteLine(d.Open()); } }", "127.0.0.1:" + s.Port, out output));
+				Assert.Equal("0", output.Trim());
 			}
 		}
 
