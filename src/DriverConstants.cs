@@ -317,7 +317,7 @@ namespace pelrorix
         public const int EFT_PE_PetrolUnitMeasure = 14;
         public const int EFT_PE_PetrolUnitPrice = 15;
         public const int EFT_PE_PetrolQuantity = 16;
-        public const int EFT_PE_PetrolTaxAmount = 22;
+        public const int EFT_PE_PetrolTaxAmount = 32;
         public const int EFT_PE_PetrolAdditionalProductCode = 18;
         public const int EFT_PE_PetrolDiscountAmount = 19;
         public const int EFT_PE_PetrolDiscountId = 20;

@@ -469,6 +469,8 @@ namespace pelrorix.Tests
 				Assert.Contains("Item 2 98  6.0 x 2.00 = 1200", d.ReceiptText);
 				Assert.Equal("4711", d.PetrolDriverNumber);
 				Assert.Equal("123456", d.PetrolMileage);
+				// the tax amount is a sale item value and has a code of its own: it reads back no extra value
+				Assert.Equal("", d.ReadProperty(DriverConstants.EFT_PROP_TABLE_GENERIC_IFSF, DriverConstants.EFT_PE_PetrolTaxAmount));
 				Assert.Equal("F-88", d.PetrolFleetID);
 				Assert.Equal("ZH 123456", d.PetrolLicencePlate);
 			}
