@@ -318,6 +318,8 @@ public class SocketHandler
 								byte[] buffer2 = new byte[length-bufferOffset];
 								
 								receivedBytesCount = socket.Receive(buffer2, length-bufferOffset, SocketFlags.None);
+								if (receivedBytesCount <= 0)
+									throw new SocketException((int)SocketError.ConnectionReset);	// closed in the middle of the body
 								
 								if (DebugPrinter.enableClientLog)
 								{

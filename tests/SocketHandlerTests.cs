@@ -27,7 +27,7 @@ namespace pelrorix.Tests
 		}
 
 		[Fact]
-		public void FramesLongPayloadsAndJoinsAReplyThatComesInPieces()
+		public void FramesLongPayloadsJoinsAReplyInPiecesAndClosesOnACutBody()
 		{
 			TcpListener peer = new TcpListener(IPAddress.Loopback, 0);
 			peer.Start();
@@ -56,6 +56,12 @@ namespace pelrorix.Tests
 				}
 				Assert.True(StandIn.Eventually(() => { lock (client) return client.Data.Count == 1; }));
 				Assert.Equal(reply, client.Data[0]);
+
+				// the peer closes after 10 bytes of a 100-byte body: the connection closes, nothing is handed on
+				s.Send(new byte[] { 0, 0, 0, 0, 100, 1, 2, 3, 4, 5, 6, 7, 8, 9, 10 });
+				s.Shutdown(SocketShutdown.Both);
+				Assert.True(StandIn.Eventually(() => { lock (client) return client.Events.Contains(SocketHandler.FD_CLOSE); }));
+				Assert.Single(client.Data);
 			}
 			finally
 			{
