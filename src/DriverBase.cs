@@ -678,7 +678,7 @@ namespace pelrorix
 
 		public int PARAmount
 		{
-			get { return Convert.ToInt32(ReadProperty(EFT_PROP_TABLE_PARAMETER,3)); }
+			get { return ReadPropertyInteger(EFT_PROP_TABLE_PARAMETER,3); }
 			set { WriteProperty(EFT_PROP_TABLE_PARAMETER,3,value.ToString()); }
 		}
 
@@ -690,7 +690,7 @@ namespace pelrorix
 
 		public int PARCurrE
 		{
-			get { return Convert.ToInt32(ReadProperty(EFT_PROP_TABLE_PARAMETER,5)); }
+			get { return ReadPropertyInteger(EFT_PROP_TABLE_PARAMETER,5); }
 			set { WriteProperty(EFT_PROP_TABLE_PARAMETER,5,value.ToString()); }
   }
 
@@ -758,7 +758,7 @@ namespace pelrorix
 
 		public int DvErrCode
 		{
-			get { return Convert.ToInt32(ReadProperty(EFT_PROP_TABLE_DEVICE_INFO,0)); }
+			get { return ReadPropertyInteger(EFT_PROP_TABLE_DEVICE_INFO,0); }
 		}
 
 		public String DvPPSer
@@ -793,12 +793,12 @@ namespace pelrorix
 
 		public int DvMcrRdCyc
 		{
-			get { return Convert.ToInt32(ReadProperty(EFT_PROP_TABLE_DEVICE_INFO, 7)); }
+			get { return ReadPropertyInteger(EFT_PROP_TABLE_DEVICE_INFO, 7); }
 		}
 
 		public int DvPPKeyOKCnt
 		{
-			get { return Convert.ToInt32(ReadProperty(EFT_PROP_TABLE_DEVICE_INFO, 8)); }
+			get { return ReadPropertyInteger(EFT_PROP_TABLE_DEVICE_INFO, 8); }
 		}
 
 		public int RPTAcctDept
@@ -1482,6 +1482,14 @@ namespace pelrorix
 			}
 		}
 
+		// an integer property: 0 where the receipt holds no value
+		private int ReadPropertyInteger(int table, int index)
+		{
+			int value;
+			int.TryParse(ReadProperty(table, index), out value);
+			return value;
+		}
+
 		public string ReadProperty(int table, int index)
 		{
 			switch (table)
@@ -1510,48 +1518,55 @@ namespace pelrorix
 						return "";
 					}
 
-					switch (index)
+					try
 					{
-						case 0:
-							return devCmdRes.Attributes["ErrCode"].Value;
-						case 1:
-							return devCmdRes.Attributes["DvPPSer"].Value;
-						case 2:
-							return devCmdRes.Attributes["DvPPProd"].Value;
-						case 3:
-							return devCmdRes.Attributes["DvRfsVers"].Value;
-						case 4:
-							return devCmdRes.Attributes["DvMcrSer"].Value;
-						case 5:
-							return devCmdRes.Attributes["DvMcrProd"].Value;
-						case 6:
-							return devCmdRes.Attributes["DvMcrSW"].Value;
-						case 7:
-							return devCmdRes.Attributes["DvMcrRdCyc"].Value;
-						case 8:
-							return devCmdRes.Attributes["DvPPKeyOKCnt"].Value;
-						case EFT_PROP_INDEX_DEVICE_INFO_CTLESS_PPVER:
-							return devCmdRes.Attributes["DvPPVers"].Value;
-						case EFT_PROP_INDEX_DEVICE_INFO_CTLESS_PPSEC:
-							return devCmdRes.Attributes["DvPPSec"].Value;
-						case EFT_PROP_INDEX_DEVICE_INFO_CTLESS_MCRPRODVER:
-							return devCmdRes.Attributes["DvMcrProdVer"].Value;
-						case EFT_PROP_INDEX_DEVICE_INFO_CTLESS_MCRSEC:
-							return devCmdRes.Attributes["DvMcrSec"].Value;
-						case EFT_PROP_INDEX_DEVICE_INFO_CTLESS_MCRKRYPTO:
-							return devCmdRes.Attributes["DvMcrKrypto"].Value;
-						case EFT_PROP_INDEX_DEVICE_INFO_CTLESS_READER_READICC:
-							return devCmdRes.Attributes["ReaderReadICC"].Value;
-						case EFT_PROP_INDEX_DEVICE_INFO_CTLESS_READER_INSERTCARDS:
-							return devCmdRes.Attributes["ReaderInsertCards"].Value;
-						case EFT_PROP_INDEX_DEVICE_INFO_CTLESS_SERIAL:
-							return devCmdRes.Attributes["CtlessSer"].Value;
-						case EFT_PROP_INDEX_DEVICE_INFO_CTLESS_PRODDATE:
-							return devCmdRes.Attributes["CtlessProdDate"].Value;
-						case EFT_PROP_INDEX_DEVICE_INFO_CTLESS_HWVERS:
-							return devCmdRes.Attributes["CtlessHwVers"].Value;
-						default:
-							return "";
+						switch (index)
+						{
+							case 0:
+								return devCmdRes.Attributes["ErrCode"].Value;
+							case 1:
+								return devCmdRes.Attributes["DvPPSer"].Value;
+							case 2:
+								return devCmdRes.Attributes["DvPPProd"].Value;
+							case 3:
+								return devCmdRes.Attributes["DvRfsVers"].Value;
+							case 4:
+								return devCmdRes.Attributes["DvMcrSer"].Value;
+							case 5:
+								return devCmdRes.Attributes["DvMcrProd"].Value;
+							case 6:
+								return devCmdRes.Attributes["DvMcrSW"].Value;
+							case 7:
+								return devCmdRes.Attributes["DvMcrRdCyc"].Value;
+							case 8:
+								return devCmdRes.Attributes["DvPPKeyOKCnt"].Value;
+							case EFT_PROP_INDEX_DEVICE_INFO_CTLESS_PPVER:
+								return devCmdRes.Attributes["DvPPVers"].Value;
+							case EFT_PROP_INDEX_DEVICE_INFO_CTLESS_PPSEC:
+								return devCmdRes.Attributes["DvPPSec"].Value;
+							case EFT_PROP_INDEX_DEVICE_INFO_CTLESS_MCRPRODVER:
+								return devCmdRes.Attributes["DvMcrProdVer"].Value;
+							case EFT_PROP_INDEX_DEVICE_INFO_CTLESS_MCRSEC:
+								return devCmdRes.Attributes["DvMcrSec"].Value;
+							case EFT_PROP_INDEX_DEVICE_INFO_CTLESS_MCRKRYPTO:
+								return devCmdRes.Attributes["DvMcrKrypto"].Value;
+							case EFT_PROP_INDEX_DEVICE_INFO_CTLESS_READER_READICC:
+								return devCmdRes.Attributes["ReaderReadICC"].Value;
+							case EFT_PROP_INDEX_DEVICE_INFO_CTLESS_READER_INSERTCARDS:
+								return devCmdRes.Attributes["ReaderInsertCards"].Value;
+							case EFT_PROP_INDEX_DEVICE_INFO_CTLESS_SERIAL:
+								return devCmdRes.Attributes["CtlessSer"].Value;
+							case EFT_PROP_INDEX_DEVICE_INFO_CTLESS_PRODDATE:
+								return devCmdRes.Attributes["CtlessProdDate"].Value;
+							case EFT_PROP_INDEX_DEVICE_INFO_CTLESS_HWVERS:
+								return devCmdRes.Attributes["CtlessHwVers"].Value;
+							default:
+								return "";
+						}
+					}
+					catch
+					{
+						return "";
 					}
 				}
 

@@ -185,12 +185,18 @@ namespace pelrorix.Tests
 		{
 			Driver d = new Driver();
 			Assert.Equal("", d.PARRefNum);		// no receipt yet
+			Assert.Equal(0, d.PARAmount);		// an integer property reads 0
 			d.OnReceiveData("<device-msg device-msg-code='1'><receipt>r<PARRequest PARRefNum='R-1'/></receipt></device-msg>");
 			Assert.Equal("R-1", d.PARRefNum);
 			Assert.Equal("", d.PARActor);
+			Assert.Equal(0, d.PARCurrE);
 			Assert.Equal("", d.PetrolMileage);
 			Assert.Equal("", d.DialogCCGetFirstOrderNumber);
 			Assert.Equal("", d.DvPPSer);
+			d.OnReceiveData("<device-msg device-msg-code='1'><receipt>r<DevCmdRes DvPPSer='P-1'/></receipt></device-msg>");
+			Assert.Equal("P-1", d.DvPPSer);
+			Assert.Equal("", d.DvPPProd);
+			Assert.Equal(0, d.DvErrCode);
 			Assert.Equal("", d.ReadProperty(99, 0));
 			d.Dispose();
 		}
