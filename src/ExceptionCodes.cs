@@ -543,12 +543,12 @@ namespace pelrorix
 				if		( lang == 2 )	strErr = "Unbekannter Fehler";
 				else if ( lang == 3 )	strErr = "Erreur g&#233;n&#233;rique";   // FRE
 				else if ( lang == 4 )	strErr = "Errore generico";   // ITA
-				else if ( lang == 5 )	strErr = "Og&#243;lny b&#179;&#177;d sterownika";
-				else if ( lang == 6 )	strErr = "&#193;ltal&#225;nos eszk&#246;zmeghajt&#243; hiba";
-				else if ( lang == 7 )	strErr = "Splo&#185;na napaka gonilnika" ;   // SLO
-				else if ( lang == 8 )	strErr = "Op&#230;a gre&#185;ka pogonskog ure&#240;aja" ;   // CRO
+				else if ( lang == 5 )	strErr = "Og&#243;lny b&#179;&#177;d";
+				else if ( lang == 6 )	strErr = "&#193;ltal&#225;nos hiba";
+				else if ( lang == 7 )	strErr = "Splo&#185;na napaka" ;   // SLO
+				else if ( lang == 8 )	strErr = "Op&#230;a gre&#185;ka" ;   // CRO
 				else if ( lang == 9 )	strErr = "V&#185;eobecn&#225; chyba v zad&#225;n&#237;" ;   //CZE
-				else if ( lang == 10 )	strErr = "V&#185;eobecn&#225; chyba ovl&#225;da&#232;ov" ;   //SLK
+				else if ( lang == 10 )	strErr = "V&#185;eobecn&#225; chyba" ;   //SLK
 				else if ( lang == 11 )	strErr = "Eroare general&#227;" ;   //ROM
 				else if ( lang == 12 )	strErr = "general error" ;   //ENG
 				else if ( lang == 13 )	strErr = "error general"		;		// SPA
