@@ -79,6 +79,7 @@ namespace pelrorix
 		private XmlElement m_CommandRequest;
 
 		private Queue m_inputQueue;
+		private Queue m_deviceMsgQueue;
 
 		private ISynchronizeInvoke m_parent;
 		private int m_EFT_ME_Events;
@@ -115,6 +116,7 @@ namespace pelrorix
 					m_signalDeviceMsg = new AutoResetEvent(false);
 
 					m_inputQueue = Queue.Synchronized(new Queue());
+					m_deviceMsgQueue = Queue.Synchronized(new Queue());
 		  }
 				catch
 		  {
@@ -1249,6 +1251,7 @@ namespace pelrorix
 				}
 				else
 				{
+					m_deviceMsgQueue.Enqueue(new object[] {deviceMsgCode, deviceMsg});
 					m_signalDeviceMsg.Set();
 				}
 			}
@@ -1264,9 +1267,13 @@ namespace pelrorix
 					{
 						m_signalDeviceMsg.WaitOne();
 						
-						if (m_onDeviceMsg != null)
+						while (m_deviceMsgQueue.Count > 0)
 						{
-							m_onDeviceMsg(m_deviceMsgCode, m_deviceMsg);
+							object[] msg = (object[])m_deviceMsgQueue.Dequeue();
+							if (m_onDeviceMsg != null)
+							{
+								m_onDeviceMsg((int)msg[0], (string)msg[1]);
+							}
 						}
 					}
 					catch (ThreadAbortException)
