@@ -3,6 +3,7 @@ using System.IO;
 using System.Reflection;
 using System.Threading;
 using System.Collections;
+using System.Runtime.CompilerServices;
 
 namespace pelrorix
 {
@@ -144,6 +145,7 @@ namespace pelrorix
 		//
 		// NOTE: This method should ONLY be called on the PrinterThread!!!
 		// 
+		[MethodImpl(MethodImplOptions.Synchronized)]
 		public static void PrintToFile(String s)
 		{
 			try 
@@ -272,6 +274,7 @@ namespace pelrorix
 			PrintS("");
 		}
 
+		[MethodImpl(MethodImplOptions.Synchronized)]
 		public static void FlushLogs()
 		{
 			if (sw != null)
