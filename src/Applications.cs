@@ -28,6 +28,8 @@ namespace pelrorix
 
 		public Application Item(int index)
 		{
+			if (m_appList == null)
+				return null;
 			XmlNodeList list = m_appList.ChildNodes;
 			if (index >= list.Count)
 				return null;
@@ -40,6 +42,8 @@ namespace pelrorix
 		//
 		public Application Item(string key)
 		{
+			if (m_appList == null)
+				return null;
 			XmlNodeList list = m_appList.ChildNodes;
 			for (int i = 0; i < list.Count; i++)
 			{

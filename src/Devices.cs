@@ -28,6 +28,8 @@ namespace pelrorix
 
 		public Device Item(int index)
 		{
+			if (m_deviceList == null)
+				return null;
 			XmlNodeList list = m_deviceList.ChildNodes;
 			if (index < 0 || index >= list.Count)
 				return null;
