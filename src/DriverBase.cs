@@ -2025,7 +2025,7 @@ namespace pelrorix
 								saleItemList.AppendChild(m_SaleItem);
 
 								XmlElement el2 = m_extraXmlDoc.CreateElement("ProductCode");
-								el2.InnerXml = value;
+								el2.InnerText = value;
 								m_SaleItem.AppendChild(el2);
 								return;
 							}
@@ -2038,7 +2038,7 @@ namespace pelrorix
 									saleItemList.AppendChild(m_SaleItem);
 								}
 								XmlElement el2 = m_extraXmlDoc.CreateElement("ProductCode");
-								el2.InnerXml = value;
+								el2.InnerText = value;
 								m_SaleItem.AppendChild(el2);
 							}
 							break;
@@ -2048,7 +2048,7 @@ namespace pelrorix
 							if (m_SaleItem != null)
 							{
 								XmlElement el2 = m_extraXmlDoc.CreateElement("Amount");
-								el2.InnerXml = value;
+								el2.InnerText = value;
 								m_SaleItem.AppendChild(el2);
 							}
 							break;
@@ -2058,7 +2058,7 @@ namespace pelrorix
 							if (m_SaleItem != null)
 							{
 								XmlElement el2 = m_extraXmlDoc.CreateElement("UnitMeasure");
-								el2.InnerXml = value;
+								el2.InnerText = value;
 								m_SaleItem.AppendChild(el2);
 							}
 							break;
@@ -2068,7 +2068,7 @@ namespace pelrorix
 							if (m_SaleItem != null)
 							{
 								XmlElement el2 = m_extraXmlDoc.CreateElement("UnitPrice");
-								el2.InnerXml = value;
+								el2.InnerText = value;
 								m_SaleItem.AppendChild(el2);
 							}
 							break;
@@ -2078,7 +2078,7 @@ namespace pelrorix
 							if (m_SaleItem != null)
 							{
 								XmlElement el2 = m_extraXmlDoc.CreateElement("Quantity");
-								el2.InnerXml = value;
+								el2.InnerText = value;
 								m_SaleItem.AppendChild(el2);
 							}
 							break;
@@ -2088,7 +2088,7 @@ namespace pelrorix
 							if (m_SaleItem != null)
 							{
 								XmlElement el2 = m_extraXmlDoc.CreateElement("TaxCode");
-								el2.InnerXml = value;
+								el2.InnerText = value;
 								m_SaleItem.AppendChild(el2);
 							}
 							break;
@@ -2098,7 +2098,7 @@ namespace pelrorix
 							if (m_SaleItem != null)
 							{
 								XmlElement el2 = m_extraXmlDoc.CreateElement("AdditionalProductCode");
-								el2.InnerXml = value;
+								el2.InnerText = value;
 								m_SaleItem.AppendChild(el2);
 							}
 							break;
@@ -2108,7 +2108,7 @@ namespace pelrorix
 							if (m_SaleItem != null)
 							{
 								XmlElement el2 = m_extraXmlDoc.CreateElement("DiscountAmount");
-								el2.InnerXml = value;
+								el2.InnerText = value;
 								m_SaleItem.AppendChild(el2);
 							}
 							break;
@@ -2118,7 +2118,7 @@ namespace pelrorix
 							if (m_SaleItem != null)
 							{
 								XmlElement el2 = m_extraXmlDoc.CreateElement("DiscountId");
-								el2.InnerXml = value;
+								el2.InnerText = value;
 								m_SaleItem.AppendChild(el2);
 							}
 							break;
@@ -2128,7 +2128,7 @@ namespace pelrorix
 							if (m_SaleItem != null)
 							{
 								XmlElement el2 = m_extraXmlDoc.CreateElement("LoyaltyId");
-								el2.InnerXml = value;
+								el2.InnerText = value;
 								m_SaleItem.AppendChild(el2);
 							}
 							break;
@@ -2138,7 +2138,7 @@ namespace pelrorix
 							if (m_SaleItem != null)
 							{
 								XmlElement el2 = m_extraXmlDoc.CreateElement("TaxAmount");
-								el2.InnerXml = value;
+								el2.InnerText = value;
 								m_SaleItem.AppendChild(el2);
 							}
 							break;
@@ -2298,39 +2298,39 @@ namespace pelrorix
 			el1.SetAttribute("ItemID", ItemID);
 
 			XmlElement el2 = m_extraXmlDoc.CreateElement("ProductCode");
-			el2.InnerXml = ProductCode;
+			el2.InnerText = ProductCode;
 			el1.AppendChild(el2);
 
 			el2 = m_extraXmlDoc.CreateElement("Amount");
-			el2.InnerXml = Amount;
+			el2.InnerText = Amount;
 			el1.AppendChild(el2);
 
 			if (UnitMeasure != null)
 			{
 				el2 = m_extraXmlDoc.CreateElement("UnitMeasure");
-				el2.InnerXml = UnitMeasure;
+				el2.InnerText = UnitMeasure;
 				el1.AppendChild(el2);
 			}
 
 			el2 = m_extraXmlDoc.CreateElement("UnitPrice");
-			el2.InnerXml = UnitPrice;
+			el2.InnerText = UnitPrice;
 			el1.AppendChild(el2);
 
 			el2 = m_extraXmlDoc.CreateElement("Quantity");
-			el2.InnerXml = Quantity;
+			el2.InnerText = Quantity;
 			el1.AppendChild(el2);
 
 			if (TaxCode != null)
 			{
 				el2 = m_extraXmlDoc.CreateElement("TaxCode");
-				el2.InnerXml = TaxCode;
+				el2.InnerText = TaxCode;
 				el1.AppendChild(el2);
 			}
 
 			if (AdditionalProductCode != null)
 			{
 				el2 = m_extraXmlDoc.CreateElement("AdditionalProductCode");
-				el2.InnerXml = AdditionalProductCode;
+				el2.InnerText = AdditionalProductCode;
 				el1.AppendChild(el2);
 			}
 			saleItemList.AppendChild(el1);
