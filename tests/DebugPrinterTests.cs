@@ -58,7 +58,7 @@ namespace pelrorix.Tests
 		[Fact]
 		public void AConfigThatCannotBeReadLetsTheDriverStart()
 		{
-			// a process of its own, as the printer starts once in a process; the caller holds the config open
+			// a process of its own, where no Init has made the print queue yet; the caller holds the config open
 			string output;
 			Assert.Equal(0, JobTests.RunCaller("using System.IO; class Caller { static void Main() { " +
 				"string cfg = Path.GetDirectoryName(typeof(pelrorix.Driver).Assembly.Location) + \"\\\\eftclient.cfg\"; " +
