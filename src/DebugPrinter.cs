@@ -18,7 +18,7 @@ namespace pelrorix
 
 	    public static bool enableClientLog = false;
 		private static string sLogDir = "C:\\Temp";
-		private static int iLogLevel = 3;
+		private static int iLogLevel = INFO;
 		private static int iLogHour  = 25;
 		
 		private static FileInfo     fi = null;
@@ -86,7 +86,7 @@ namespace pelrorix
 				catch (Exception e)
 				{
 					// Let the user know what went wrong.
-					Print(1, "The config file could not be read: " + e.Message);
+					Print(ERROR, "The config file could not be read: " + e.Message);
 				}
 			}
 

@@ -98,7 +98,7 @@ namespace pelrorix
     // Constructor and Destructor
     public DriverBase()
       {
-				m_status = 0;
+				m_status = EFT_STATUS_CLOSED;
 				m_async = 0;
 				m_cardsRetained = 0;
 				m_timeout = EFT_DEFAULT_SERVER_TIMEOUT;
@@ -662,145 +662,145 @@ namespace pelrorix
 		#region properties
 		public String PARTerminalID
 		{
-			get { return ReadProperty(EFT_PROP_TABLE_PARAMETER,0); }
-			set { WriteProperty(EFT_PROP_TABLE_PARAMETER,0,value); }
+			get { return ReadProperty(EFT_PROP_TABLE_PARAMETER,EFT_PE_PARTerminalID); }
+			set { WriteProperty(EFT_PROP_TABLE_PARAMETER,EFT_PE_PARTerminalID,value); }
 		}
 
 		public String PARECRId
 		{
-			get { return ReadProperty(EFT_PROP_TABLE_PARAMETER,1); }
-			set { WriteProperty(EFT_PROP_TABLE_PARAMETER,1,value); }
+			get { return ReadProperty(EFT_PROP_TABLE_PARAMETER,EFT_PE_PARECRId); }
+			set { WriteProperty(EFT_PROP_TABLE_PARAMETER,EFT_PE_PARECRId,value); }
 		}
 
 		public String PARRefNum
 		{
-			get { return ReadProperty(EFT_PROP_TABLE_PARAMETER,2); }
-			set { WriteProperty(EFT_PROP_TABLE_PARAMETER,2,value); }
+			get { return ReadProperty(EFT_PROP_TABLE_PARAMETER,EFT_PE_PARRefNum); }
+			set { WriteProperty(EFT_PROP_TABLE_PARAMETER,EFT_PE_PARRefNum,value); }
 		}
 
 		public int PARAmount
 		{
-			get { return ReadPropertyInteger(EFT_PROP_TABLE_PARAMETER,3); }
-			set { WriteProperty(EFT_PROP_TABLE_PARAMETER,3,value.ToString()); }
+			get { return ReadPropertyInteger(EFT_PROP_TABLE_PARAMETER,EFT_PE_PARAmount); }
+			set { WriteProperty(EFT_PROP_TABLE_PARAMETER,EFT_PE_PARAmount,value.ToString()); }
 		}
 
 		public String PARCurrC
 		{
-			get { return ReadProperty(EFT_PROP_TABLE_PARAMETER,4); }
-			set { WriteProperty(EFT_PROP_TABLE_PARAMETER,4,value); }
+			get { return ReadProperty(EFT_PROP_TABLE_PARAMETER,EFT_PE_PARCurrC); }
+			set { WriteProperty(EFT_PROP_TABLE_PARAMETER,EFT_PE_PARCurrC,value); }
 		}
 
 		public int PARCurrE
 		{
-			get { return ReadPropertyInteger(EFT_PROP_TABLE_PARAMETER,5); }
-			set { WriteProperty(EFT_PROP_TABLE_PARAMETER,5,value.ToString()); }
+			get { return ReadPropertyInteger(EFT_PROP_TABLE_PARAMETER,EFT_PE_PARCurrE); }
+			set { WriteProperty(EFT_PROP_TABLE_PARAMETER,EFT_PE_PARCurrE,value.ToString()); }
   }
 
   public String PARActor
   {
-    get { return ReadProperty(EFT_PROP_TABLE_PARAMETER, 6); }
-    set { WriteProperty(EFT_PROP_TABLE_PARAMETER, 6, value); }
+    get { return ReadProperty(EFT_PROP_TABLE_PARAMETER, EFT_PE_PARActor); }
+    set { WriteProperty(EFT_PROP_TABLE_PARAMETER, EFT_PE_PARActor, value); }
   }
 
   public String PARActorPwd
   {
-    get { return ReadProperty(EFT_PROP_TABLE_PARAMETER, 7); }
-    set { WriteProperty(EFT_PROP_TABLE_PARAMETER, 7, value); }
+    get { return ReadProperty(EFT_PROP_TABLE_PARAMETER, EFT_PE_PARActorPwd); }
+    set { WriteProperty(EFT_PROP_TABLE_PARAMETER, EFT_PE_PARActorPwd, value); }
   }
 
   public int PARCPMethod
 		{
-			set { WriteProperty(EFT_PROP_TABLE_PARAMETER,8,value.ToString()); }
+			set { WriteProperty(EFT_PROP_TABLE_PARAMETER,EFT_PE_PARCPMethod,value.ToString()); }
 		}
 
 		public String IFSFText
 		{
-			set { WriteProperty(EFT_PROP_TABLE_GENERIC_IFSF,0,value); }
+			set { WriteProperty(EFT_PROP_TABLE_GENERIC_IFSF,EFT_PE_IFSFText,value); }
 		}
 
 		public int IFSFResource
 		{
-			set { WriteProperty(EFT_PROP_TABLE_GENERIC_IFSF,1,value.ToString()); }
+			set { WriteProperty(EFT_PROP_TABLE_GENERIC_IFSF,EFT_PE_IFSFResource,value.ToString()); }
 		}
 
 		public int IFSFTimeout
 		{
-			set { WriteProperty(EFT_PROP_TABLE_GENERIC_IFSF,2,value.ToString()); }
+			set { WriteProperty(EFT_PROP_TABLE_GENERIC_IFSF,EFT_PE_IFSFTimeout,value.ToString()); }
 		}
 
 		public int IFSFInputCharsMin
 		{
-			set { WriteProperty(EFT_PROP_TABLE_GENERIC_IFSF,3,value.ToString()); }
+			set { WriteProperty(EFT_PROP_TABLE_GENERIC_IFSF,EFT_PE_IFSFInputCharsMin,value.ToString()); }
 		}
 
 		public int IFSFInputCharsMax
 		{
-			set { WriteProperty(EFT_PROP_TABLE_GENERIC_IFSF,4,value.ToString()); }
+			set { WriteProperty(EFT_PROP_TABLE_GENERIC_IFSF,EFT_PE_IFSFInputCharsMax,value.ToString()); }
 		}
 
 		public int IFSFContextId
 		{
-			set { WriteProperty(EFT_PROP_TABLE_GENERIC_IFSF,5,value.ToString()); }
+			set { WriteProperty(EFT_PROP_TABLE_GENERIC_IFSF,EFT_PE_IFSFContextId,value.ToString()); }
 		}
 
 		public String IFSFSecurePINBlock
 		{
-			set { WriteProperty(EFT_PROP_TABLE_GENERIC_IFSF,40,value); }
+			set { WriteProperty(EFT_PROP_TABLE_GENERIC_IFSF,EFT_IFSF_SECURE_PIN_BLOCK,value); }
 		}
 
 		public int IFSFSuccessIndicator
 		{
-			set { WriteProperty(EFT_PROP_TABLE_GENERIC_IFSF,7,value.ToString()); }
+			set { WriteProperty(EFT_PROP_TABLE_GENERIC_IFSF,EFT_PE_IFSFSuccessIndicator,value.ToString()); }
 		}
 
 		public int IFSFLastTry
 		{
-			set { WriteProperty(EFT_PROP_TABLE_GENERIC_IFSF,6,value.ToString()); }
+			set { WriteProperty(EFT_PROP_TABLE_GENERIC_IFSF,EFT_PE_IFSFLastTry,value.ToString()); }
 		}
 
 		public int DvErrCode
 		{
-			get { return ReadPropertyInteger(EFT_PROP_TABLE_DEVICE_INFO,0); }
+			get { return ReadPropertyInteger(EFT_PROP_TABLE_DEVICE_INFO,EFT_PE_TRMIErrCode); }
 		}
 
 		public String DvPPSer
 		{
-			get { return ReadProperty(EFT_PROP_TABLE_DEVICE_INFO, 1); }
+			get { return ReadProperty(EFT_PROP_TABLE_DEVICE_INFO, EFT_PE_TRMIDvPPSer); }
 		}
 
 		public String DvPPProd
 		{
-			get { return ReadProperty(EFT_PROP_TABLE_DEVICE_INFO, 2); }
+			get { return ReadProperty(EFT_PROP_TABLE_DEVICE_INFO, EFT_PE_TRMIDvPPProd); }
 		}
 
 		public String DvRfsVers
 		{
-			get { return ReadProperty(EFT_PROP_TABLE_DEVICE_INFO, 3); }
+			get { return ReadProperty(EFT_PROP_TABLE_DEVICE_INFO, EFT_PE_TRMIDvRfsVers); }
 		}
 
 		public String DvMcrSer
 		{
-			get { return ReadProperty(EFT_PROP_TABLE_DEVICE_INFO, 4); }
+			get { return ReadProperty(EFT_PROP_TABLE_DEVICE_INFO, EFT_PE_TRMIDvMcrSer); }
 		}
 
 		public String DvMcrProd
 		{
-			get { return ReadProperty(EFT_PROP_TABLE_DEVICE_INFO, 5); }
+			get { return ReadProperty(EFT_PROP_TABLE_DEVICE_INFO, EFT_PE_TRMIDvMcrProd); }
 		}
 
 		public String DvMcrSW
 		{
-			get { return ReadProperty(EFT_PROP_TABLE_DEVICE_INFO, 6); }
+			get { return ReadProperty(EFT_PROP_TABLE_DEVICE_INFO, EFT_PE_TRMIDvMcrSW); }
 		}
 
 		public int DvMcrRdCyc
 		{
-			get { return ReadPropertyInteger(EFT_PROP_TABLE_DEVICE_INFO, 7); }
+			get { return ReadPropertyInteger(EFT_PROP_TABLE_DEVICE_INFO, EFT_PE_TRMIDvMcrRdCyc); }
 		}
 
 		public int DvPPKeyOKCnt
 		{
-			get { return ReadPropertyInteger(EFT_PROP_TABLE_DEVICE_INFO, 8); }
+			get { return ReadPropertyInteger(EFT_PROP_TABLE_DEVICE_INFO, EFT_PE_TRMIDvPPKeyOKCnt); }
 		}
 
 		public int RPTAcctDept
@@ -943,127 +943,127 @@ namespace pelrorix
 		#region "Dialog"
 		public int DialogResource
 		{
-			set { WriteProperty(EFT_PROP_TABLE_GENERIC_DIALOG, 0, value.ToString()); }
+			set { WriteProperty(EFT_PROP_TABLE_GENERIC_DIALOG, EFT_IFSF_DIALOG_RESOURCE, value.ToString()); }
 		}
 
 		public int DialogTimeout
 		{
-			set { WriteProperty(EFT_PROP_TABLE_GENERIC_DIALOG, 1, value.ToString()); }
+			set { WriteProperty(EFT_PROP_TABLE_GENERIC_DIALOG, EFT_IFSF_DIALOG_TIMEOUT, value.ToString()); }
 		}
 
 		public String DialogLanguage
 		{
-			set { WriteProperty(EFT_PROP_TABLE_GENERIC_DIALOG, 2, value); }
+			set { WriteProperty(EFT_PROP_TABLE_GENERIC_DIALOG, EFT_IFSF_DIALOG_LANGUAGE, value); }
 		}
 
 		public String DialogItem
 		{
-			set { WriteProperty(EFT_PROP_TABLE_GENERIC_DIALOG, 3, value); }
+			set { WriteProperty(EFT_PROP_TABLE_GENERIC_DIALOG, EFT_IFSF_DIALOG_ITEM, value); }
 		}
 
 		public String DialogParameterCodeCheckKeyId
 		{
-			set { WriteProperty(EFT_PROP_TABLE_GENERIC_DIALOG, 4, value); }
+			set { WriteProperty(EFT_PROP_TABLE_GENERIC_DIALOG, EFT_IFSF_DIALOG_PARAMETER_PAN_CHECK_KEY_ID, value); }
 		}
 
 		public String DialogParameterCodeCheckType
 		{
-			set { WriteProperty(EFT_PROP_TABLE_GENERIC_DIALOG, 5, value); }
+			set { WriteProperty(EFT_PROP_TABLE_GENERIC_DIALOG, EFT_IFSF_DIALOG_PARAMETER_PAN_CHECK_TYPE, value); }
 		}
 
 		public String DialogParameterPetrolCardData1
 		{
-			set { WriteProperty(EFT_PROP_TABLE_GENERIC_DIALOG, 6, value); }
+			set { WriteProperty(EFT_PROP_TABLE_GENERIC_DIALOG, EFT_IFSF_DIALOG_PARAMETER_PETROLCARD_DATA1, value); }
 		}
 
 		public String DialogParameterPetrolCardData2
 		{
-			set { WriteProperty(EFT_PROP_TABLE_GENERIC_DIALOG, 7, value); }
+			set { WriteProperty(EFT_PROP_TABLE_GENERIC_DIALOG, EFT_IFSF_DIALOG_PARAMETER_PETROLCARD_DATA2, value); }
 		}
 
 		public String DialogParameterPetrolCardData3
 		{
-			set { WriteProperty(EFT_PROP_TABLE_GENERIC_DIALOG, 8, value); }
+			set { WriteProperty(EFT_PROP_TABLE_GENERIC_DIALOG, EFT_IFSF_DIALOG_PARAMETER_PETROLCARD_DATA3, value); }
 		}
 
 		public String DialogParameterRegularData
 		{
-			set { WriteProperty(EFT_PROP_TABLE_GENERIC_DIALOG, 9, value); }
+			set { WriteProperty(EFT_PROP_TABLE_GENERIC_DIALOG, EFT_IFSF_DIALOG_PARAMETER_REGULAR_DATA, value); }
 		}
 
 		public String DialogParameterRegularDataQueryType
 		{
-			set { WriteProperty(EFT_PROP_TABLE_GENERIC_DIALOG, 10, value); }
+			set { WriteProperty(EFT_PROP_TABLE_GENERIC_DIALOG, EFT_IFSF_DIALOG_PARAMETER_REGULAR_DATA_QUERY_TYPE, value); }
 		}
 
 		public int DialogCCOrderNumber
 		{
-			set { WriteProperty(EFT_PROP_TABLE_GENERIC_DIALOG, 21, value.ToString()); }
+			set { WriteProperty(EFT_PROP_TABLE_GENERIC_DIALOG, EFT_IFSF_DIALOG_PARAMETER_CC, value.ToString()); }
 		}
 
 		public String DialogCCCardReader
 		{
-			set { WriteProperty(EFT_PROP_TABLE_GENERIC_DIALOG, 22, value); }
+			set { WriteProperty(EFT_PROP_TABLE_GENERIC_DIALOG, EFT_IFSF_DIALOG_OPCODE0, value); }
 		}
 
 		public String DialogCCCardCommand
 		{
-			set { WriteProperty(EFT_PROP_TABLE_GENERIC_DIALOG, 23, value); }
+			set { WriteProperty(EFT_PROP_TABLE_GENERIC_DIALOG, EFT_IFSF_DIALOG_OPCODE1, value); }
 		}
 
 		public int DialogCCExecutionResource
 		{
-			set { WriteProperty(EFT_PROP_TABLE_GENERIC_DIALOG, 24, value.ToString()); }
+			set { WriteProperty(EFT_PROP_TABLE_GENERIC_DIALOG, EFT_IFSF_DIALOG_OPCODE2, value.ToString()); }
 		}
 
 		public int DialogCCNegativeResource
 		{
-			set { WriteProperty(EFT_PROP_TABLE_GENERIC_DIALOG, 25, value.ToString()); }
+			set { WriteProperty(EFT_PROP_TABLE_GENERIC_DIALOG, EFT_IFSF_DIALOG_OPCODE3, value.ToString()); }
 		}
 
 		public int DialogCCPositiveResource
 		{
-			set { WriteProperty(EFT_PROP_TABLE_GENERIC_DIALOG, 26, value.ToString()); }
+			set { WriteProperty(EFT_PROP_TABLE_GENERIC_DIALOG, EFT_IFSF_DIALOG_OPCODE4, value.ToString()); }
 		}
 
 		public int DialogCCPreResource
 		{
-			set { WriteProperty(EFT_PROP_TABLE_GENERIC_DIALOG, 27, value.ToString()); }
+			set { WriteProperty(EFT_PROP_TABLE_GENERIC_DIALOG, EFT_IFSF_DIALOG_OPCODE5, value.ToString()); }
 		}
 
 		public String DialogCCPositiveAnswer
 		{
-			set { WriteProperty(EFT_PROP_TABLE_GENERIC_DIALOG, 28, value); }
+			set { WriteProperty(EFT_PROP_TABLE_GENERIC_DIALOG, EFT_IFSF_DIALOG_OPCODE6, value); }
 		}
 
 		public String DialogCCGetFirstOrderNumber
 		{
-			get { return ReadProperty(EFT_PROP_TABLE_GENERIC_DIALOG, 31); }
+			get { return ReadProperty(EFT_PROP_TABLE_GENERIC_DIALOG, EFT_IFSF_CC_FIRST_ORDER_NUMBER); }
 		}
 
 		public String DialogCCGetNextOrderNumber
 		{
-			get { return ReadProperty(EFT_PROP_TABLE_GENERIC_DIALOG, 32); }
+			get { return ReadProperty(EFT_PROP_TABLE_GENERIC_DIALOG, EFT_IFSF_CC_NEXT_ORDER_NUMBER); }
 		}
 
 		public String DialogCCGetResponseType
 		{
-			get { return ReadProperty(EFT_PROP_TABLE_GENERIC_DIALOG, 33); }
+			get { return ReadProperty(EFT_PROP_TABLE_GENERIC_DIALOG, EFT_IFSF_RESPONSE_TYPE); }
 		}
 
 		public String DialogCCGetATR
 		{
-			get { return ReadProperty(EFT_PROP_TABLE_GENERIC_DIALOG, 34); }
+			get { return ReadProperty(EFT_PROP_TABLE_GENERIC_DIALOG, EFT_IFSF_RESPONSE_ATR); }
 		}
 
 		public String DialogCCGetCardResponse
 		{
-			get { return ReadProperty(EFT_PROP_TABLE_GENERIC_DIALOG, 35); }
+			get { return ReadProperty(EFT_PROP_TABLE_GENERIC_DIALOG, EFT_IFSF_RESPONSE_CARD); }
 		}
 
 		public String DialogCCGetUID
 		{
-			get { return ReadProperty(EFT_PROP_TABLE_GENERIC_DIALOG, 36); }
+			get { return ReadProperty(EFT_PROP_TABLE_GENERIC_DIALOG, EFT_IFSF_RESPONSE_UID); }
 		}
 		#endregion
 
@@ -1529,23 +1529,23 @@ namespace pelrorix
 					{
 						switch (index)
 						{
-							case 0:
+							case EFT_PE_TRMIErrCode:
 								return devCmdRes.Attributes["ErrCode"].Value;
-							case 1:
+							case EFT_PE_TRMIDvPPSer:
 								return devCmdRes.Attributes["DvPPSer"].Value;
-							case 2:
+							case EFT_PE_TRMIDvPPProd:
 								return devCmdRes.Attributes["DvPPProd"].Value;
-							case 3:
+							case EFT_PE_TRMIDvRfsVers:
 								return devCmdRes.Attributes["DvRfsVers"].Value;
-							case 4:
+							case EFT_PE_TRMIDvMcrSer:
 								return devCmdRes.Attributes["DvMcrSer"].Value;
-							case 5:
+							case EFT_PE_TRMIDvMcrProd:
 								return devCmdRes.Attributes["DvMcrProd"].Value;
-							case 6:
+							case EFT_PE_TRMIDvMcrSW:
 								return devCmdRes.Attributes["DvMcrSW"].Value;
-							case 7:
+							case EFT_PE_TRMIDvMcrRdCyc:
 								return devCmdRes.Attributes["DvMcrRdCyc"].Value;
-							case 8:
+							case EFT_PE_TRMIDvPPKeyOKCnt:
 								return devCmdRes.Attributes["DvPPKeyOKCnt"].Value;
 							case EFT_PROP_INDEX_DEVICE_INFO_CTLESS_PPVER:
 								return devCmdRes.Attributes["DvPPVers"].Value;
@@ -1607,28 +1607,28 @@ namespace pelrorix
 					{
 						switch (index)
 						{
-							case 0:
+							case EFT_PE_PARTerminalID:
 								returnValue = PARRequest.Attributes["TerminalID"].Value;
 								break;
-							case 1:
+							case EFT_PE_PARECRId:
 								returnValue = PARRequest.Attributes["ECRId"].Value;
 								break;
-							case 2:
+							case EFT_PE_PARRefNum:
 								returnValue = PARRequest.Attributes["PARRefNum"].Value;
 								break;
-							case 6:
+							case EFT_PE_PARActor:
 								returnValue = PARRequest.Attributes["PARActor"].Value;
 								break;
-							case 7:
+							case EFT_PE_PARActorPwd:
 								returnValue = PARRequest.Attributes["PARActorPwd"].Value;
 								break;
-							case 3:
+							case EFT_PE_PARAmount:
 								returnValue = PARRequest.Attributes["PARAmount"].Value;
 								break;
-							case 4:
+							case EFT_PE_PARCurrC:
 								returnValue = PARRequest.Attributes["PARCurrC"].Value;
 								break;
-							case 5:
+							case EFT_PE_PARCurrE:
 								returnValue = PARRequest.Attributes["PARCurrE"].Value;
 								break;
 							default:
@@ -1842,7 +1842,7 @@ namespace pelrorix
 
 		public void WriteProperty(int table, int index, string value)
 		{
-			if (table >= 20)
+			if (table >= EFT_PROP_TABLE_EXTRA_VALUES_RPT)
 			{
 				m_extraXmlNode = "";
 
@@ -1918,12 +1918,12 @@ namespace pelrorix
 					switch (index)
 					{
 
-						case 3:
+						case EFT_PE_PARAmount:
 							{
 								m_extraXml.SetAttribute("PARAmount", value);
 								if (!m_extraXml.HasAttribute("TerminalID"))
 								{
-									string xmlData = ReadProperty(EFT_PROP_TABLE_PARAMETER, 0);
+									string xmlData = ReadProperty(EFT_PROP_TABLE_PARAMETER, EFT_PE_PARTerminalID);
 									if (xmlData != "")
 									{
 										m_extraXml.SetAttribute("TerminalID", xmlData);
@@ -1931,7 +1931,7 @@ namespace pelrorix
 								}
 								if (!m_extraXml.HasAttribute("PARRefNum"))
 								{
-									string xmlData = ReadProperty(EFT_PROP_TABLE_PARAMETER, 2);
+									string xmlData = ReadProperty(EFT_PROP_TABLE_PARAMETER, EFT_PE_PARRefNum);
 									if (xmlData != "")
 									{
 										m_extraXml.SetAttribute("PARRefNum", xmlData);
@@ -1939,7 +1939,7 @@ namespace pelrorix
 								}
 								if (!m_extraXml.HasAttribute("PARActor"))
 								{
-									string xmlData = ReadProperty(EFT_PROP_TABLE_PARAMETER, 6);
+									string xmlData = ReadProperty(EFT_PROP_TABLE_PARAMETER, EFT_PE_PARActor);
 									if (xmlData != "")
 									{
 										m_extraXml.SetAttribute("PARActor", xmlData);
@@ -1952,22 +1952,22 @@ namespace pelrorix
 								break;
 							}
 
-						case 0:
+						case EFT_PE_PARTerminalID:
 							m_extraXml.SetAttribute("TerminalID", value); break;
-						case 2:
+						case EFT_PE_PARRefNum:
 							m_extraXml.SetAttribute("PARRefNum", value); break;
 
-						case 6:
+						case EFT_PE_PARActor:
 							m_extraXml.SetAttribute("PARActor", value); break;
 
-						case 7:
+						case EFT_PE_PARActorPwd:
 							m_extraXml.SetAttribute("PARActorPwd", value); break;
 
-						case 4:
+						case EFT_PE_PARCurrC:
 							m_extraXml.SetAttribute("PARCurrC", value); break;
-						case 5:
+						case EFT_PE_PARCurrE:
 							m_extraXml.SetAttribute("PARCurrE", value); break;
-						case 8:
+						case EFT_PE_PARCPMethod:
 							m_extraXml.SetAttribute("PARCPMethod", value); break;
 					}
 					break;
@@ -1976,23 +1976,23 @@ namespace pelrorix
 				{
 					switch (index)
 					{
-						case 0:
+						case EFT_PE_IFSFText:
 							m_extraXml.SetAttribute("IFSFText", value); break;
-						case 1:
+						case EFT_PE_IFSFResource:
 							m_extraXml.SetAttribute("IFSFResource", value); break;
-						case 2:
+						case EFT_PE_IFSFTimeout:
 							m_extraXml.SetAttribute("IFSFTimeout", value); break;
-						case 3:
+						case EFT_PE_IFSFInputCharsMin:
 							m_extraXml.SetAttribute("IFSFInputCharsMin", value); break;
-						case 4:
+						case EFT_PE_IFSFInputCharsMax:
 							m_extraXml.SetAttribute("IFSFInputCharsMax", value); break;
-						case 5:
+						case EFT_PE_IFSFContextId:
 							m_extraXml.SetAttribute("IFSFContextId", value); break;
 						case EFT_IFSF_SECURE_PIN_BLOCK:
 							m_extraXml.SetAttribute("IFSFSecurePINBlock", value); break;
-						case 6:
+						case EFT_PE_IFSFLastTry:
 							m_extraXml.SetAttribute("IFSFLastTry", value); break;
-						case 7:
+						case EFT_PE_IFSFSuccessIndicator:
 							m_extraXml.SetAttribute("IFSFSuccessIndicator", value); break;
 						case EFT_IFSF_PLU:
 							m_extraXml.SetAttribute("IFSFProductCodeScheme", value); break;
