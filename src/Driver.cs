@@ -10,10 +10,10 @@ namespace pelrorix
 		private const int c_defaultNonAsyncTimeout = 720000;
 
 		// Driver states
-		private const int c_statusReady = 2;
-		private const int c_statusRunning = 3;
-		private const int c_statusFailed = 4;
-		private const int c_statusPrepared = 5;
+		private const int c_statusReady = EFT_STATUS_OPEN;
+		private const int c_statusRunning = EFT_STATUS_BUSY;
+		private const int c_statusFailed = EFT_STATUS_ERROR;
+		private const int c_statusPrepared = EFT_STATUS_DONE;
 
 		// Internal variables
 		private int m_trxTimeout;							// Timeout (in seconds)
@@ -159,7 +159,7 @@ namespace pelrorix
 			// Reset all public members
 			m_async = 0;
 			m_timeout = c_defaultTimeout;
-			m_status = 0;
+			m_status = EFT_STATUS_CLOSED;
 			m_autoMode = 1;
 			m_cashier = 0;
 			m_ecrid = "1";
@@ -195,7 +195,7 @@ namespace pelrorix
 			m_topupRefillCode = "";
 			m_topupSerialNumber = "";
 			m_exceptionMessage = "";
-			m_exceptionCode = 0;
+			m_exceptionCode = EFT_OK;
 			m_nativeMessage = "";
 			m_nativeStatus = "";
 			m_refNumber = "";
@@ -211,7 +211,7 @@ namespace pelrorix
 			m_posEntryMode = "";
 			m_authText = "";
 			m_bookingPeriod = "";
-			m_operationPhase = 0;
+			m_operationPhase = EFT_OPERATION_IDLE;
 			m_applicationName = "";
 			m_applicationLabel = "";
 			m_applicationKey = "";
@@ -281,8 +281,8 @@ namespace pelrorix
 			m_deviceAccessId = "";
 			m_deviceAccessData = "";
 			m_deviceAccessResult = 0;
-			m_completedCommand = 0;
-			m_completedDeviceEvent = 0;
+			m_completedCommand = EFT_COMPLETED_NONE;
+			m_completedDeviceEvent = EFT_COMPLETED_NONE;
 			m_cardsRetained = 0;
 			m_extraXmlNode = "";
 			m_printText = "";
@@ -338,7 +338,7 @@ namespace pelrorix
 			LogMethodEntry(methodName);
 
 			// Connect if necessary
-			if ((returnValue = SetupConnection()) != 0)
+			if ((returnValue = SetupConnection()) != EFT_OK)
 				return LogReturn(methodName, returnValue);
 
 			// Save function parameters
@@ -411,7 +411,7 @@ namespace pelrorix
 
 					SetState(c_statusRunning);
 
-					if ((returnValue = SendOutgoingMessage()) != 0)
+					if ((returnValue = SendOutgoingMessage()) != EFT_OK)
 					{
 						SetState(c_statusReady);
 						return LogReturn(methodName, returnValue);
@@ -476,7 +476,7 @@ namespace pelrorix
 
 					SetState(c_statusRunning);
 
-					if ((returnValue = SendOutgoingMessage()) != 0)
+					if ((returnValue = SendOutgoingMessage()) != EFT_OK)
 					{
 						SetState(c_statusReady);
 						return LogReturn(methodName, returnValue);
@@ -492,7 +492,7 @@ namespace pelrorix
 			if (m_async == 0)
 				return LogReturn(methodName,WaitComplete(m_timeout));
 
-			return LogReturn(methodName, 0);
+			return LogReturn(methodName, EFT_OK);
 		}
 
 		/// <summary>
@@ -507,7 +507,7 @@ namespace pelrorix
 			LogMethodEntry(methodName);
 
 			// Connect if necessary
-			if ((returnValue = SetupConnection()) != 0)
+			if ((returnValue = SetupConnection()) != EFT_OK)
 				return LogReturn(methodName, returnValue);
 
 			LogParameter("outcome", outcome);
@@ -521,7 +521,7 @@ namespace pelrorix
 				SetMessageAttribute("id", m_id);
 				SetMessageAttribute("outcome", m_outcome);
 				SetState(c_statusRunning);
-				if ((returnValue = SendOutgoingMessage()) != 0)
+				if ((returnValue = SendOutgoingMessage()) != EFT_OK)
 				{
 					SetState(c_statusReady);
 					return LogReturn(methodName, returnValue);
@@ -534,7 +534,7 @@ namespace pelrorix
 			if (m_async == 0)
 				return LogReturn(methodName, WaitComplete(m_timeout));
 			
-			return LogReturn(methodName, 0);
+			return LogReturn(methodName, EFT_OK);
 		}
 
 		/// <summary>
@@ -549,7 +549,7 @@ namespace pelrorix
 			LogMethodEntry(methodName);
 
 			// Connect if necessary
-			if ((returnValue = SetupConnection()) != 0)
+			if ((returnValue = SetupConnection()) != EFT_OK)
 				return LogReturn(methodName, returnValue);
 
 			LogParameter("commitPartialAmount", commitPartialAmount);
@@ -563,7 +563,7 @@ namespace pelrorix
 				SetMessageAttribute("id", m_id);
 				SetMessageAttribute("commit-partial-amount", m_commitPartialAmount);
 				SetState(c_statusRunning);
-				if ((returnValue = SendOutgoingMessage()) != 0)
+				if ((returnValue = SendOutgoingMessage()) != EFT_OK)
 				{
 					SetState(c_statusReady);
 					return LogReturn(methodName, returnValue);
@@ -576,7 +576,7 @@ namespace pelrorix
 			if (m_async == 0)
 				return LogReturn(methodName, WaitComplete(m_timeout));
 
-			return LogReturn(methodName, 0);
+			return LogReturn(methodName, EFT_OK);
 		}
 
 		/// <summary>
@@ -591,7 +591,7 @@ namespace pelrorix
 			LogMethodEntry(methodName);
 
 			// Connect if necessary
-			if ((returnValue = SetupConnection()) != 0)
+			if ((returnValue = SetupConnection()) != EFT_OK)
 				return LogReturn(methodName, returnValue);
 
 			LogParameter("commitPartialAmount", commitPartialAmount);
@@ -606,7 +606,7 @@ namespace pelrorix
 				SetMessageAttribute("commit-partial-amount", m_commitPartialAmount);
 				SetMessageAttribute("commit-partial-timeout", m_commitPartialTimeout);
 				SetState(c_statusRunning);
-				if ((returnValue = SendOutgoingMessage()) != 0)
+				if ((returnValue = SendOutgoingMessage()) != EFT_OK)
 				{
 					SetState(c_statusReady);
 					return LogReturn(methodName, returnValue);
@@ -619,7 +619,7 @@ namespace pelrorix
 			if (m_async == 0)
 				return LogReturn(methodName, WaitComplete(m_timeout));
 			
-			return LogReturn(methodName, 0);
+			return LogReturn(methodName, EFT_OK);
 		}
 
 		/// <summary>
@@ -633,7 +633,7 @@ namespace pelrorix
 			LogMethodEntry(methodName);
 
 			// Connect if necessary
-			if ((returnValue = SetupConnection()) != 0)
+			if ((returnValue = SetupConnection()) != EFT_OK)
 				return LogReturn(methodName, returnValue);
 
 			if (m_status == c_statusReady)
@@ -662,7 +662,7 @@ namespace pelrorix
 				SetMessageAttribute("eft-module-name", m_eftModuleName);
 				SetMessageAttribute("eft-module-version", m_eftModuleVersion);
 				SetState(c_statusRunning);
-				if ((returnValue = SendOutgoingMessage()) != 0)
+				if ((returnValue = SendOutgoingMessage()) != EFT_OK)
 				{
 					SetState(c_statusReady);
 					return LogReturn(methodName, returnValue);
@@ -675,7 +675,7 @@ namespace pelrorix
 			if (m_async == 0)
 				return LogReturn(methodName, WaitComplete(m_timeout));
 			
-			return LogReturn(methodName, 0);
+			return LogReturn(methodName, EFT_OK);
 		}
 
 		/// <summary>
@@ -689,7 +689,7 @@ namespace pelrorix
 			LogMethodEntry(methodName);
 
 			// Connect if necessary
-			if ((returnValue = SetupConnection()) != 0)
+			if ((returnValue = SetupConnection()) != EFT_OK)
 				return LogReturn(methodName, returnValue);
 
 			if (m_status == c_statusReady)
@@ -705,7 +705,7 @@ namespace pelrorix
 				SetMessageAttribute("auto-mode", m_autoMode);
 				SetMessageAttribute("mpd-client-version", m_mpdClientVersion);
 				SetState(c_statusRunning);
-				if ((returnValue = SendOutgoingMessage()) != 0)
+				if ((returnValue = SendOutgoingMessage()) != EFT_OK)
 				{
 					SetState(c_statusReady);
 					return LogReturn(methodName, returnValue);
@@ -718,7 +718,7 @@ namespace pelrorix
 			if (m_async == 0)
 				return LogReturn(methodName, WaitComplete(m_timeout));
 			
-			return LogReturn(methodName, 0);
+			return LogReturn(methodName, EFT_OK);
 		}
 
 		/// <summary>
@@ -732,7 +732,7 @@ namespace pelrorix
 			LogMethodEntry(methodName);
 
 			// Connect if necessary
-			if ((returnValue = SetupConnection()) != 0)
+			if ((returnValue = SetupConnection()) != EFT_OK)
 				return LogReturn(methodName, returnValue);
 
 			// Do not allow balance if a transaction is in progress
@@ -745,7 +745,7 @@ namespace pelrorix
 				SetMessageAttribute("ecrid", m_ecrid);
 				SetMessageAttribute("device-id", m_deviceId);
 				SetState(c_statusRunning);
-				if ((returnValue = SendOutgoingMessage()) != 0)
+				if ((returnValue = SendOutgoingMessage()) != EFT_OK)
 				{
 					SetState(c_statusReady);
 					return LogReturn(methodName, returnValue);
@@ -758,7 +758,7 @@ namespace pelrorix
 			if (m_async == 0)
 				return LogReturn(methodName, WaitComplete(m_timeout));
 			
-			return LogReturn(methodName, 0);
+			return LogReturn(methodName, EFT_OK);
 		}
 
 		/// <summary>
@@ -774,7 +774,7 @@ namespace pelrorix
 			LogMethodEntry(methodName);
 
 			// Connect if necessary
-			if ((returnValue = SetupConnection()) != 0)
+			if ((returnValue = SetupConnection()) != EFT_OK)
 				return LogReturn(methodName, returnValue);
 
 			LogParameter("deviceControlClass", deviceControlClass);
@@ -794,7 +794,7 @@ namespace pelrorix
 				SetMessageAttribute("device-control-command", m_deviceControlCommand);
 				SetMessageAttribute("language", m_language);
 				SetState(c_statusRunning);
-				if ((returnValue = SendOutgoingMessage()) != 0)
+				if ((returnValue = SendOutgoingMessage()) != EFT_OK)
 				{
 					SetState(c_statusReady);
 					return LogReturn(methodName, returnValue);
@@ -807,7 +807,7 @@ namespace pelrorix
 			if (m_async == 0)
 				return LogReturn(methodName, WaitComplete(m_timeout));
 			
-			return LogReturn(methodName, 0);
+			return LogReturn(methodName, EFT_OK);
 		}
 
 		/// <summary>
@@ -821,7 +821,7 @@ namespace pelrorix
 			LogMethodEntry(methodName);
 
 			// Connect if necessary
-			if ((returnValue = SetupConnection()) != 0)
+			if ((returnValue = SetupConnection()) != EFT_OK)
 				return LogReturn(methodName, returnValue);
 
 			LogParameter("iccCommandCode", iccCommandCode);
@@ -837,7 +837,7 @@ namespace pelrorix
 				SetMessageAttribute("icc-device-id", m_iccDeviceId);
 				SetMessageAttribute("icc-apdu-request", m_iccApduRequest);
 				SetState(c_statusRunning);
-				if ((returnValue = SendOutgoingMessage()) != 0)
+				if ((returnValue = SendOutgoingMessage()) != EFT_OK)
 				{
 					SetState(c_statusReady);
 					return LogReturn(methodName, returnValue);
@@ -850,7 +850,7 @@ namespace pelrorix
 			if (m_async == 0)
 				return LogReturn(methodName, WaitComplete(m_timeout));
 
-			return LogReturn(methodName, 0);
+			return LogReturn(methodName, EFT_OK);
 		}
 
 		/// <summary>
@@ -864,7 +864,7 @@ namespace pelrorix
 			LogMethodEntry(methodName);
 
 			// Connect if necessary
-			if ((returnValue = SetupConnection()) != 0)
+			if ((returnValue = SetupConnection()) != EFT_OK)
 				return LogReturn(methodName, returnValue);
 
 			LogParameter("deviceAccessId", deviceAccessId);
@@ -879,7 +879,7 @@ namespace pelrorix
 				SetMessageAttribute("device-access-id", m_deviceAccessId);
 				SetMessageAttribute("device-access-data", m_deviceAccessData);
 				SetState(c_statusRunning);
-				if ((returnValue = SendOutgoingMessage()) != 0)
+				if ((returnValue = SendOutgoingMessage()) != EFT_OK)
 				{
 					SetState(c_statusReady);
 					return LogReturn(methodName, returnValue);
@@ -891,7 +891,7 @@ namespace pelrorix
 			// Wait for completion if not asynchronous operation
 			if (m_async == 0)
 				return LogReturn(methodName, WaitComplete(m_timeout));
-			return LogReturn(methodName, 0);
+			return LogReturn(methodName, EFT_OK);
 		}
 
 		/// <summary>
@@ -905,7 +905,7 @@ namespace pelrorix
 			LogMethodEntry(methodName);
 
 			// Connect if necessary
-			if ((returnValue = SetupConnection()) != 0)
+			if ((returnValue = SetupConnection()) != EFT_OK)
 				return LogReturn(methodName, returnValue);
 
 			if (m_status == c_statusReady)
@@ -918,7 +918,7 @@ namespace pelrorix
 				SetMessageAttribute("auto-mode", m_autoMode);
 				SetMessageAttribute("mpd-client-version", m_mpdClientVersion);
 				SetState(c_statusRunning);
-				if ((returnValue = SendOutgoingMessage()) != 0)
+				if ((returnValue = SendOutgoingMessage()) != EFT_OK)
 				{
 					SetState(c_statusReady);
 					return LogReturn(methodName, returnValue);
@@ -931,7 +931,7 @@ namespace pelrorix
 			if (m_async == 0)
 				return LogReturn(methodName, WaitComplete(m_timeout));
 			
-			return LogReturn(methodName, 0);
+			return LogReturn(methodName, EFT_OK);
 		}
 
 		/// <summary>
@@ -948,7 +948,7 @@ namespace pelrorix
 			LogMethodEntry(methodName);
 
 			// Connect if necessary
-			if ((returnValue = SetupConnection()) != 0)
+			if ((returnValue = SetupConnection()) != EFT_OK)
 				return LogReturn(methodName, returnValue);
 
 			// Save function parameters
@@ -980,7 +980,7 @@ namespace pelrorix
 				SetMessageAttribute("track3", m_track3);
 				SetMessageAttribute("device-id", m_deviceId);
 				SetState(c_statusRunning);
-				if ((returnValue = SendOutgoingMessage()) != 0)
+				if ((returnValue = SendOutgoingMessage()) != EFT_OK)
 				{
 					SetState(c_statusReady);
 					return LogReturn(methodName, returnValue);
@@ -993,7 +993,7 @@ namespace pelrorix
 			if (m_async == 0)
 				return LogReturn(methodName,WaitComplete(m_timeout));
 			
-			return LogReturn(methodName, 0);
+			return LogReturn(methodName, EFT_OK);
 		}
 
 		/// <summary>
@@ -1009,7 +1009,7 @@ namespace pelrorix
 			LogMethodEntry(methodName);
 
 			// Connect if necessary
-			if ((returnValue = SetupConnection()) != 0)
+			if ((returnValue = SetupConnection()) != EFT_OK)
 				return LogReturn(methodName, returnValue);
 
 			// Save function parameters
@@ -1028,7 +1028,7 @@ namespace pelrorix
 				SetMessageAttribute("print-options", m_printOptions);
 				SetMessageAttribute("print-char-set", m_printCharSet);
 				SetState(c_statusRunning);
-				if ((returnValue = SendOutgoingMessage()) != 0)
+				if ((returnValue = SendOutgoingMessage()) != EFT_OK)
 				{
 					SetState(c_statusReady);
 					return LogReturn(methodName, returnValue);
@@ -1041,7 +1041,7 @@ namespace pelrorix
 			if (m_async == 0)
 				return LogReturn(methodName,WaitComplete(m_timeout));
 			
-			return LogReturn(methodName, 0);
+			return LogReturn(methodName, EFT_OK);
 		}
 
 		/// <summary>
@@ -1068,20 +1068,20 @@ namespace pelrorix
 			LogMethodEntry(methodName);
 
 			// Connect if necessary
-			if ((returnValue = SetupConnection()) != 0)
+			if ((returnValue = SetupConnection()) != EFT_OK)
 				return LogReturn(methodName, returnValue);
 
 			PrepareOutgoingMessage("abort");
 			SetMessageAttribute("id", m_id);
 			SetMessageAttribute("ecrid", m_ecrid);
 			SetMessageAttribute("use-mode", m_useMode);
-			if ((returnValue = SendOutgoingMessage()) != 0)
+			if ((returnValue = SendOutgoingMessage()) != EFT_OK)
 			{
 				SetState(c_statusReady);
 				return LogReturn(methodName, returnValue);
 			}
 
-			return LogReturn(methodName, 0);
+			return LogReturn(methodName, EFT_OK);
 		}
 
 		/// <summary>
@@ -1095,7 +1095,7 @@ namespace pelrorix
 			LogMethodEntry(methodName);
 
 			// Connect if necessary
-			if ((returnValue = SetupConnection()) != 0)
+			if ((returnValue = SetupConnection()) != EFT_OK)
 				return LogReturn(methodName, returnValue);
 
 			if (m_status == c_statusReady)
@@ -1115,7 +1115,7 @@ namespace pelrorix
 				SetMessageAttribute("display-text1", m_displayText1);
 				SetMessageAttribute("display-text2", m_displayText2);
 				SetMessageAttribute("commit-required", m_commitRequired);
-				if ((returnValue = SendOutgoingMessage()) != 0)
+				if ((returnValue = SendOutgoingMessage()) != EFT_OK)
 				{
 					SetState(c_statusReady);
 					return LogReturn(methodName, returnValue);
@@ -1126,7 +1126,7 @@ namespace pelrorix
 			if (m_async == 0)
 				return LogReturn(methodName,WaitComplete(m_timeout));
 			
-			return LogReturn(methodName, 0);
+			return LogReturn(methodName, EFT_OK);
 		}
 
 		/// <summary>
@@ -1138,7 +1138,7 @@ namespace pelrorix
 			const string methodName = "Disconnect";
 			LogMethodEntry(methodName);
 			CloseConnection();
-			return LogReturn(methodName, 0);
+			return LogReturn(methodName, EFT_OK);
 		}
 
 		/// <summary>
