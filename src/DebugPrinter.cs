@@ -92,7 +92,7 @@ namespace pelrorix
 
 			if (enableClientLog)
 			{
-				String version = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString();
+				String version = Assembly.GetExecutingAssembly().GetName().Version.ToString();
 
 				printThread = new Thread(new ThreadStart(PrintThreadProc));
 			    printThread.Priority = ThreadPriority.BelowNormal;
@@ -211,32 +211,27 @@ namespace pelrorix
 
 		public static void Print(int level, String format, object[] args)
 		{
-            String s = String.Format(format, args);
-            Print(level, s);
+			Print(level, String.Format(format, args));
 		}
 
 		public static void Print(int level, String format, object arg0)
 		{
-            String s = String.Format(format, arg0);
-            Print(level, s);
+			Print(level, String.Format(format, arg0));
 		}
 
 		public static void Print(int level, String format, object arg0, object arg1)
 		{
-            String s = String.Format(format, arg0, arg1);
-            Print(level, s);
+			Print(level, String.Format(format, arg0, arg1));
 		}
 
 		public static void Print(int level, String format, object arg0, object arg1, object arg2)
 		{
-            String s = String.Format(format, arg0, arg1, arg2);
-            Print(level, s);
+			Print(level, String.Format(format, arg0, arg1, arg2));
 		}
 
 		public static void Print(int level, String format, object arg0, object arg1, object arg2, object arg3)
 		{
-            String s = String.Format(format, arg0, arg1, arg2, arg3);
-            Print(level, s);
+			Print(level, String.Format(format, arg0, arg1, arg2, arg3));
 		}
 
 		public static void Print(int level, byte[] data, int size)

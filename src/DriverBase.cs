@@ -156,8 +156,7 @@ namespace pelrorix
 
 		public void SetState( int newStatus )
 		{
-			bool statusChanged, transactionComplete;
-			statusChanged = transactionComplete = false;
+			bool transactionComplete = false;
 			switch (m_status)
 			{
 				case EFT_STATUS_BUSY:
@@ -174,7 +173,7 @@ namespace pelrorix
 					break;
 			}
 
-			statusChanged = (m_status != newStatus);
+			bool statusChanged = (m_status != newStatus);
 			m_status = newStatus;
 
 			if (statusChanged)
@@ -377,10 +376,7 @@ namespace pelrorix
 			{
 				if ((name[ni] == '&' && name[ni+1] == '#'))
 				{
-					int code;
-					string str = name.Substring(ni + 2, 3);
-					code = System.Convert.ToInt32(str);
-					returnString += System.Convert.ToChar(code);
+					returnString += Convert.ToChar(Convert.ToInt32(name.Substring(ni + 2, 3)));
 					ni += 5;
 				}
 				else
@@ -446,8 +442,7 @@ namespace pelrorix
 
 		public void SetMessageAttributeEncrypt(string name, string val)
 		{
-			CipherDES des = new CipherDES();
-			m_output.SetAttribute(name, des.DESEncrypt(val));
+			m_output.SetAttribute(name, new CipherDES().DESEncrypt(val));
 		}
 
 		public void SetMessageAttribute(string name, int val)
@@ -465,8 +460,7 @@ namespace pelrorix
 		{
 			try
 			{
-				string data = m_outputDoc.InnerXml;
-				m_socketHandler.SendData(data);
+				m_socketHandler.SendData(m_outputDoc.InnerXml);
 			}
 			catch (Exception ce)
 			{
@@ -589,8 +583,7 @@ namespace pelrorix
 		{
 			try 
 			{
-				CipherDES des = new CipherDES();
-				return des.DESDecrypt(m_input.Attributes[name].Value);
+				return new CipherDES().DESDecrypt(m_input.Attributes[name].Value);
 			} catch 
 			{
 				return "";
@@ -613,8 +606,7 @@ namespace pelrorix
 		{
 			try 
 			{
-				int valueInt = int.Parse(m_input.Attributes[name].Value);
-				return (valueInt == 0 ? false : true);
+				return int.Parse(m_input.Attributes[name].Value) != 0;
 			} 
 			catch 
 			{
@@ -1305,8 +1297,7 @@ namespace pelrorix
 			{
 				if (m_applications == null) 
 				{
-					XmlDocument xmldoc = new XmlDocument();
-					m_applications = xmldoc.CreateElement("application-list");
+					m_applications = new XmlDocument().CreateElement("application-list");
 				}
 
 				// clear if flag is set
@@ -1334,14 +1325,12 @@ namespace pelrorix
 						app.Attributes["application-key"].Value == m_input.Attributes["application-key"].Value &&
 						app.Attributes["currency"].Value == m_input.Attributes["currency"].Value) 
 					{
-						XmlNode newapp = (XmlNode)m_applications.OwnerDocument.ImportNode(m_input, true);
-						m_applications.ReplaceChild((XmlNode)newapp, (XmlNode)app);
+						m_applications.ReplaceChild(m_applications.OwnerDocument.ImportNode(m_input, true), app);
 						return;
 					}
 				}
 
-				XmlNode resultapp = (XmlNode)m_applications.OwnerDocument.ImportNode(m_input, true);
-				m_applications.InsertBefore(resultapp, null);
+				m_applications.InsertBefore(m_applications.OwnerDocument.ImportNode(m_input, true), null);
 			}
 		}
 
@@ -1363,8 +1352,7 @@ namespace pelrorix
 			{
 				if (m_devices == null) 
 				{
-					XmlDocument xmldoc = new XmlDocument();
-					m_devices = xmldoc.CreateElement("device-list");
+					m_devices = new XmlDocument().CreateElement("device-list");
 				}
 				
 				if (m_input.HasChildNodes) 
@@ -1376,8 +1364,7 @@ namespace pelrorix
 				
 					for (int i = 0; i < m_input.FirstChild.ChildNodes.Count; i ++)
 					{
-						XmlNode newChildNode = m_devices.OwnerDocument.ImportNode(m_input.FirstChild.ChildNodes[i], true);
-						m_devices.InsertBefore(newChildNode, null);
+						m_devices.InsertBefore(m_devices.OwnerDocument.ImportNode(m_input.FirstChild.ChildNodes[i], true), null);
 					}
 				}
 			}
@@ -1425,8 +1412,7 @@ namespace pelrorix
 					XmlAttribute receiptTURC = it.Attributes["TURC"];
 					if (receiptTURC != null) 
 					{
-						CipherDES des = new CipherDES();
-						string receiptEncryptedTURC = des.DESDecrypt(receiptTURC.Value);
+						string receiptEncryptedTURC = new CipherDES().DESDecrypt(receiptTURC.Value);
 
 						string formattedNumberTmp1 = "";
 						string formattedNumberTmp2 = "";
@@ -2342,8 +2328,7 @@ namespace pelrorix
 			{
 				try
 				{
-					XmlNode importNode = (XmlNode)m_outputDoc.ImportNode(m_extraXml, true);
-					m_output.AppendChild(importNode);
+					m_output.AppendChild(m_outputDoc.ImportNode(m_extraXml, true));
 
 					m_extraXml = null;
 
@@ -2366,8 +2351,7 @@ namespace pelrorix
 					XmlDocument xmldoc = new XmlDocument();
 					xmldoc.LoadXml(m_extraXmlNode);
 
-					XmlNode importNode = (XmlNode)m_outputDoc.ImportNode(xmldoc.DocumentElement, true);
-					m_output.AppendChild(importNode);
+					m_output.AppendChild(m_outputDoc.ImportNode(xmldoc.DocumentElement, true));
 					m_extraXmlNode = "";
 					m_extraXml = null;
 				}
