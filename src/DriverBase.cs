@@ -85,8 +85,8 @@ namespace pelrorix
 		private int m_EFT_ME_Events;
 		private bool m_saleItemFromProductCode;
 
-		private XmlNode xmlNodeSelected;
-		private int iterator;
+		private XmlNode m_selectedCommandResponse;
+		private int m_commandResponseIndex;
 
 		private const int EFT_EVENT_SINKS_MAX = 1;
 		private const int EFT_DEFAULT_SERVER_TIMEOUT = 720000;
@@ -1063,8 +1063,8 @@ namespace pelrorix
 
 		public int WaitComplete(int timeoutin)
 		{
-			long timeout, start;
-			int _timeout;
+			long deadline, now;
+			int waitTimeout;
 
 			// reset completion flags
 			m_completedCommand = EFT_COMPLETED_NONE;
@@ -1073,13 +1073,13 @@ namespace pelrorix
 
 			// decide timeout
 			if (timeoutin < 0)
-			_timeout = EFT_DEFAULT_SERVER_TIMEOUT;
+			waitTimeout = EFT_DEFAULT_SERVER_TIMEOUT;
 		    else
-			 _timeout = timeoutin;
+			 waitTimeout = timeoutin;
 
 			if (DebugPrinter.enableClientLog)
 			{
-			  DebugPrinter.Print(DebugPrinter.DEBUG, "WaitComplete entered:  status: {0} , timeout: {1}", m_status, _timeout);
+			  DebugPrinter.Print(DebugPrinter.DEBUG, "WaitComplete entered:  status: {0} , timeout: {1}", m_status, waitTimeout);
 			}
     
 			switch (m_status)
@@ -1089,7 +1089,7 @@ namespace pelrorix
 				case EFT_STATUS_CLOSED:
 					if (timeoutin == -1) // block until complete (non-timed)
 					{
-						WaitForStateChange(_timeout);
+						WaitForStateChange(waitTimeout);
 						if (m_status == EFT_STATUS_ERROR)
 						{
 							SetState(EFT_STATUS_OPEN);
@@ -1115,7 +1115,7 @@ namespace pelrorix
 
 					if (timeoutin == -1) 
 					{
-						WaitForStateChange(_timeout);
+						WaitForStateChange(waitTimeout);
 						if (m_status == EFT_STATUS_ERROR)
 						{
 							SetState(EFT_STATUS_OPEN);
@@ -1130,18 +1130,18 @@ namespace pelrorix
 					break;
 			}
 
-			if (_timeout > 0)
+			if (waitTimeout > 0)
 			{
-				start = DateTime.Now.Ticks/10000;
-				timeout = start + _timeout;
-				while (start < timeout)
+				now = DateTime.Now.Ticks/10000;
+				deadline = now + waitTimeout;
+				while (now < deadline)
 				{
 					if (m_status == EFT_STATUS_CLOSED)   // return when connection has closed
 						return SetException( EFT_E_CLIENT_SOCKET_CLOSED);
 					if (m_status != EFT_STATUS_BUSY)
 						break;
-					WaitForStateChange((int) (timeout - start)); // block until complete
-					start = DateTime.Now.Ticks/10000;
+					WaitForStateChange((int) (deadline - now)); // block until complete
+					now = DateTime.Now.Ticks/10000;
 				}
 			}
 			
@@ -1400,54 +1400,54 @@ namespace pelrorix
 			nl = m_input.GetElementsByTagName("receipt");
 			if (nl.Count > 0) 
 			{
-				XmlNode it = nl[0];
-				if (it == null) 
+				XmlNode receiptNode = nl[0];
+				if (receiptNode == null) 
 				{
 					m_receiptText = "";
 				}
 				else 
 				{
-					m_receiptText = it.InnerText;
+					m_receiptText = receiptNode.InnerText;
 
-					XmlAttribute receiptTURC = it.Attributes["TURC"];
+					XmlAttribute receiptTURC = receiptNode.Attributes["TURC"];
 					if (receiptTURC != null) 
 					{
-						string receiptEncryptedTURC = new CipherDES().DESDecrypt(receiptTURC.Value);
+						string decryptedTURC = new CipherDES().DESDecrypt(receiptTURC.Value);
 
-						string formattedNumberTmp1 = "";
-						string formattedNumberTmp2 = "";
+						string turcInPairs = "";
+						string turcInFours = "";
 
-						for (int i = 0; i < receiptEncryptedTURC.Length; i++)
+						for (int i = 0; i < decryptedTURC.Length; i++)
 						{
-							formattedNumberTmp1 = formattedNumberTmp1 + receiptEncryptedTURC[i];
-							formattedNumberTmp2 = formattedNumberTmp2 + receiptEncryptedTURC[i];
+							turcInPairs = turcInPairs + decryptedTURC[i];
+							turcInFours = turcInFours + decryptedTURC[i];
 
 							if ( ((i+1) % 2) == 0 )
-								formattedNumberTmp1 = formattedNumberTmp1 + ' ';
+								turcInPairs = turcInPairs + ' ';
 							if ( ((i+1) % 4) == 0 )
-								formattedNumberTmp2 = formattedNumberTmp2 + ' ';
+								turcInFours = turcInFours + ' ';
 						}
 
-						string tmpReceiptText = m_receiptText;
+						string remainingText = m_receiptText;
 
 						m_receiptText = "";
-						int StartIndex;
+						int startIndex;
 
-						while ((StartIndex = tmpReceiptText.IndexOf("(TURC")) >= 0)
+						while ((startIndex = remainingText.IndexOf("(TURC")) >= 0)
 						{
-							m_receiptText = m_receiptText + tmpReceiptText.Substring(0, StartIndex);
-							tmpReceiptText = tmpReceiptText.Substring(StartIndex+5);
+							m_receiptText = m_receiptText + remainingText.Substring(0, startIndex);
+							remainingText = remainingText.Substring(startIndex+5);
 
-							if (tmpReceiptText[0] == '2') 
-								m_receiptText = m_receiptText + formattedNumberTmp1;
-							else if (tmpReceiptText[0] == '4')
-								m_receiptText = m_receiptText + formattedNumberTmp2;
+							if (remainingText[0] == '2') 
+								m_receiptText = m_receiptText + turcInPairs;
+							else if (remainingText[0] == '4')
+								m_receiptText = m_receiptText + turcInFours;
 							else
-								m_receiptText = m_receiptText + receiptEncryptedTURC;
+								m_receiptText = m_receiptText + decryptedTURC;
 
-							tmpReceiptText = tmpReceiptText.Substring(tmpReceiptText.IndexOf(")")+1);
+							remainingText = remainingText.Substring(remainingText.IndexOf(")")+1);
 						}
-						m_receiptText = m_receiptText + tmpReceiptText;
+						m_receiptText = m_receiptText + remainingText;
 					}
 				}
 			}
@@ -1455,14 +1455,14 @@ namespace pelrorix
 			nl = m_receipt.GetElementsByTagName("receipt-merchant");
 			if (nl.Count > 0) 
 			{
-				XmlNode itm = nl[0];
-				if (itm == null) 
+				XmlNode merchantNode = nl[0];
+				if (merchantNode == null) 
 				{
 					m_receiptMerchantText = "";
 				}
 				else 
 				{
-					m_receiptMerchantText = itm.InnerText;
+					m_receiptMerchantText = merchantNode.InnerText;
 				}
 			}
 		}
@@ -1733,11 +1733,11 @@ namespace pelrorix
 						switch (index)
 						{
 							case EFT_IFSF_CC_FIRST_ORDER_NUMBER:
-								xmlNodeSelected = commandResponseList.FirstChild;
-								iterator = 0;
-								if (xmlNodeSelected != null)
+								m_selectedCommandResponse = commandResponseList.FirstChild;
+								m_commandResponseIndex = 0;
+								if (m_selectedCommandResponse != null)
 								{
-									returnValue = xmlNodeSelected.Attributes["OrderNumber"].Value;
+									returnValue = m_selectedCommandResponse.Attributes["OrderNumber"].Value;
 								}
 								else
 								{
@@ -1745,22 +1745,22 @@ namespace pelrorix
 								}
 								break;
 							case EFT_IFSF_CC_NEXT_ORDER_NUMBER:
-								++iterator;
-								if (commandResponseList.ChildNodes.Count > iterator)
+								++m_commandResponseIndex;
+								if (commandResponseList.ChildNodes.Count > m_commandResponseIndex)
 								{
-									xmlNodeSelected = commandResponseList.ChildNodes[iterator];
-									returnValue = xmlNodeSelected.Attributes["OrderNumber"].Value;
+									m_selectedCommandResponse = commandResponseList.ChildNodes[m_commandResponseIndex];
+									returnValue = m_selectedCommandResponse.Attributes["OrderNumber"].Value;
 								}
 								else
 								{
-									xmlNodeSelected = null;
+									m_selectedCommandResponse = null;
 									returnValue = "";
 								}
 								break;
 							case EFT_IFSF_RESPONSE_TYPE:
-								if (xmlNodeSelected != null)
+								if (m_selectedCommandResponse != null)
 								{
-									returnValue = xmlNodeSelected.Attributes["ResponseType"].Value;
+									returnValue = m_selectedCommandResponse.Attributes["ResponseType"].Value;
 								}
 								else
 								{
@@ -1768,9 +1768,9 @@ namespace pelrorix
 								}
 								break;
 							case EFT_IFSF_RESPONSE_ATR:
-								if (xmlNodeSelected != null)
+								if (m_selectedCommandResponse != null)
 								{
-									returnValue = xmlNodeSelected.Attributes["ATR"].Value;
+									returnValue = m_selectedCommandResponse.Attributes["ATR"].Value;
 								}
 								else
 								{
@@ -1778,9 +1778,9 @@ namespace pelrorix
 								}
 								break;
 							case EFT_IFSF_RESPONSE_CARD:
-								if (xmlNodeSelected != null)
+								if (m_selectedCommandResponse != null)
 								{
-									returnValue = xmlNodeSelected.Attributes["CardResponse"].Value;
+									returnValue = m_selectedCommandResponse.Attributes["CardResponse"].Value;
 								}
 								else
 								{
@@ -1788,9 +1788,9 @@ namespace pelrorix
 								}
 								break;
 							case EFT_IFSF_RESPONSE_UID:
-								if (xmlNodeSelected != null)
+								if (m_selectedCommandResponse != null)
 								{
-									returnValue = xmlNodeSelected.Attributes["UID"].Value;
+									returnValue = m_selectedCommandResponse.Attributes["UID"].Value;
 								}
 								else
 								{
@@ -2010,9 +2010,9 @@ namespace pelrorix
 								m_SaleItem = m_extraXmlDoc.CreateElement("SaleItem");
 								saleItemList.AppendChild(m_SaleItem);
 
-								XmlElement el2 = m_extraXmlDoc.CreateElement("ProductCode");
-								el2.InnerText = value;
-								m_SaleItem.AppendChild(el2);
+								XmlElement el = m_extraXmlDoc.CreateElement("ProductCode");
+								el.InnerText = value;
+								m_SaleItem.AppendChild(el);
 								return;
 							}
 							else
@@ -2023,9 +2023,9 @@ namespace pelrorix
 									m_SaleItem = m_extraXmlDoc.CreateElement("SaleItem");
 									saleItemList.AppendChild(m_SaleItem);
 								}
-								XmlElement el2 = m_extraXmlDoc.CreateElement("ProductCode");
-								el2.InnerText = value;
-								m_SaleItem.AppendChild(el2);
+								XmlElement el = m_extraXmlDoc.CreateElement("ProductCode");
+								el.InnerText = value;
+								m_SaleItem.AppendChild(el);
 							}
 							break;
 						}
@@ -2033,9 +2033,9 @@ namespace pelrorix
 						{
 							if (m_SaleItem != null)
 							{
-								XmlElement el2 = m_extraXmlDoc.CreateElement("Amount");
-								el2.InnerText = value;
-								m_SaleItem.AppendChild(el2);
+								XmlElement el = m_extraXmlDoc.CreateElement("Amount");
+								el.InnerText = value;
+								m_SaleItem.AppendChild(el);
 							}
 							break;
 						}
@@ -2043,9 +2043,9 @@ namespace pelrorix
 						{
 							if (m_SaleItem != null)
 							{
-								XmlElement el2 = m_extraXmlDoc.CreateElement("UnitMeasure");
-								el2.InnerText = value;
-								m_SaleItem.AppendChild(el2);
+								XmlElement el = m_extraXmlDoc.CreateElement("UnitMeasure");
+								el.InnerText = value;
+								m_SaleItem.AppendChild(el);
 							}
 							break;
 						}
@@ -2053,9 +2053,9 @@ namespace pelrorix
 						{
 							if (m_SaleItem != null)
 							{
-								XmlElement el2 = m_extraXmlDoc.CreateElement("UnitPrice");
-								el2.InnerText = value;
-								m_SaleItem.AppendChild(el2);
+								XmlElement el = m_extraXmlDoc.CreateElement("UnitPrice");
+								el.InnerText = value;
+								m_SaleItem.AppendChild(el);
 							}
 							break;
 						}
@@ -2063,9 +2063,9 @@ namespace pelrorix
 						{
 							if (m_SaleItem != null)
 							{
-								XmlElement el2 = m_extraXmlDoc.CreateElement("Quantity");
-								el2.InnerText = value;
-								m_SaleItem.AppendChild(el2);
+								XmlElement el = m_extraXmlDoc.CreateElement("Quantity");
+								el.InnerText = value;
+								m_SaleItem.AppendChild(el);
 							}
 							break;
 						}
@@ -2073,9 +2073,9 @@ namespace pelrorix
 						{
 							if (m_SaleItem != null)
 							{
-								XmlElement el2 = m_extraXmlDoc.CreateElement("TaxCode");
-								el2.InnerText = value;
-								m_SaleItem.AppendChild(el2);
+								XmlElement el = m_extraXmlDoc.CreateElement("TaxCode");
+								el.InnerText = value;
+								m_SaleItem.AppendChild(el);
 							}
 							break;
 						}
@@ -2083,9 +2083,9 @@ namespace pelrorix
 						{
 							if (m_SaleItem != null)
 							{
-								XmlElement el2 = m_extraXmlDoc.CreateElement("AdditionalProductCode");
-								el2.InnerText = value;
-								m_SaleItem.AppendChild(el2);
+								XmlElement el = m_extraXmlDoc.CreateElement("AdditionalProductCode");
+								el.InnerText = value;
+								m_SaleItem.AppendChild(el);
 							}
 							break;
 						}
@@ -2093,9 +2093,9 @@ namespace pelrorix
 						{
 							if (m_SaleItem != null)
 							{
-								XmlElement el2 = m_extraXmlDoc.CreateElement("DiscountAmount");
-								el2.InnerText = value;
-								m_SaleItem.AppendChild(el2);
+								XmlElement el = m_extraXmlDoc.CreateElement("DiscountAmount");
+								el.InnerText = value;
+								m_SaleItem.AppendChild(el);
 							}
 							break;
 						}
@@ -2103,9 +2103,9 @@ namespace pelrorix
 						{
 							if (m_SaleItem != null)
 							{
-								XmlElement el2 = m_extraXmlDoc.CreateElement("DiscountId");
-								el2.InnerText = value;
-								m_SaleItem.AppendChild(el2);
+								XmlElement el = m_extraXmlDoc.CreateElement("DiscountId");
+								el.InnerText = value;
+								m_SaleItem.AppendChild(el);
 							}
 							break;
 						}
@@ -2113,9 +2113,9 @@ namespace pelrorix
 						{
 							if (m_SaleItem != null)
 							{
-								XmlElement el2 = m_extraXmlDoc.CreateElement("LoyaltyId");
-								el2.InnerText = value;
-								m_SaleItem.AppendChild(el2);
+								XmlElement el = m_extraXmlDoc.CreateElement("LoyaltyId");
+								el.InnerText = value;
+								m_SaleItem.AppendChild(el);
 							}
 							break;
 						}
@@ -2123,9 +2123,9 @@ namespace pelrorix
 						{
 							if (m_SaleItem != null)
 							{
-								XmlElement el2 = m_extraXmlDoc.CreateElement("TaxAmount");
-								el2.InnerText = value;
-								m_SaleItem.AppendChild(el2);
+								XmlElement el = m_extraXmlDoc.CreateElement("TaxAmount");
+								el.InnerText = value;
+								m_SaleItem.AppendChild(el);
 							}
 							break;
 						}
@@ -2145,9 +2145,9 @@ namespace pelrorix
 							m_extraXml.SetAttribute("DialogLanguage", value); break;
 						case EFT_IFSF_DIALOG_ITEM:
 						{
-							XmlElement xml = m_extraXmlDoc.CreateElement("Item");
-							xml.InnerText = value;
-							m_extraXml.AppendChild(xml);
+							XmlElement item = m_extraXmlDoc.CreateElement("Item");
+							item.InnerText = value;
+							m_extraXml.AppendChild(item);
 							break;
 						}
 						case EFT_IFSF_DIALOG_PARAMETER_CC:
@@ -2215,15 +2215,15 @@ namespace pelrorix
 						{
 							if (m_CommandRequest != null)
 							{
-								XmlNode operationCodeList = m_CommandRequest.SelectSingleNode("PositiveAnswerList");
-								if (operationCodeList == null)
+								XmlNode positiveAnswerList = m_CommandRequest.SelectSingleNode("PositiveAnswerList");
+								if (positiveAnswerList == null)
 								{
-									operationCodeList = m_extraXmlDoc.CreateElement("PositiveAnswerList");
-									m_CommandRequest.AppendChild(operationCodeList);
+									positiveAnswerList = m_extraXmlDoc.CreateElement("PositiveAnswerList");
+									m_CommandRequest.AppendChild(positiveAnswerList);
 								}
-								XmlElement xml = m_extraXmlDoc.CreateElement("PositiveAnswer");
-								xml.InnerXml = value;
-								operationCodeList.AppendChild(xml);
+								XmlElement positiveAnswer = m_extraXmlDoc.CreateElement("PositiveAnswer");
+								positiveAnswer.InnerXml = value;
+								positiveAnswerList.AppendChild(positiveAnswer);
 							}
 							break;
 						}
@@ -2280,46 +2280,46 @@ namespace pelrorix
 				m_extraXml.AppendChild(saleItemList);
 			}
 
-			XmlElement el1 = m_extraXmlDoc.CreateElement("SaleItem");
-			el1.SetAttribute("ItemID", ItemID);
+			XmlElement saleItem = m_extraXmlDoc.CreateElement("SaleItem");
+			saleItem.SetAttribute("ItemID", ItemID);
 
-			XmlElement el2 = m_extraXmlDoc.CreateElement("ProductCode");
-			el2.InnerText = ProductCode;
-			el1.AppendChild(el2);
+			XmlElement el = m_extraXmlDoc.CreateElement("ProductCode");
+			el.InnerText = ProductCode;
+			saleItem.AppendChild(el);
 
-			el2 = m_extraXmlDoc.CreateElement("Amount");
-			el2.InnerText = Amount;
-			el1.AppendChild(el2);
+			el = m_extraXmlDoc.CreateElement("Amount");
+			el.InnerText = Amount;
+			saleItem.AppendChild(el);
 
 			if (UnitMeasure != null)
 			{
-				el2 = m_extraXmlDoc.CreateElement("UnitMeasure");
-				el2.InnerText = UnitMeasure;
-				el1.AppendChild(el2);
+				el = m_extraXmlDoc.CreateElement("UnitMeasure");
+				el.InnerText = UnitMeasure;
+				saleItem.AppendChild(el);
 			}
 
-			el2 = m_extraXmlDoc.CreateElement("UnitPrice");
-			el2.InnerText = UnitPrice;
-			el1.AppendChild(el2);
+			el = m_extraXmlDoc.CreateElement("UnitPrice");
+			el.InnerText = UnitPrice;
+			saleItem.AppendChild(el);
 
-			el2 = m_extraXmlDoc.CreateElement("Quantity");
-			el2.InnerText = Quantity;
-			el1.AppendChild(el2);
+			el = m_extraXmlDoc.CreateElement("Quantity");
+			el.InnerText = Quantity;
+			saleItem.AppendChild(el);
 
 			if (TaxCode != null)
 			{
-				el2 = m_extraXmlDoc.CreateElement("TaxCode");
-				el2.InnerText = TaxCode;
-				el1.AppendChild(el2);
+				el = m_extraXmlDoc.CreateElement("TaxCode");
+				el.InnerText = TaxCode;
+				saleItem.AppendChild(el);
 			}
 
 			if (AdditionalProductCode != null)
 			{
-				el2 = m_extraXmlDoc.CreateElement("AdditionalProductCode");
-				el2.InnerText = AdditionalProductCode;
-				el1.AppendChild(el2);
+				el = m_extraXmlDoc.CreateElement("AdditionalProductCode");
+				el.InnerText = AdditionalProductCode;
+				saleItem.AppendChild(el);
 			}
-			saleItemList.AppendChild(el1);
+			saleItemList.AppendChild(saleItem);
 		}
 
 		public void AddExtraXml()
