@@ -23,7 +23,7 @@ public class SocketHandler
 	public const int FD_CLOSE = (1 << 5);
 		
 	private SocketHandlerClient client;	
-	private Thread thread;
+	private Thread receiveThread;
 	private Thread sendThread;
 	private AutoResetEvent sendSignal;
 	public IPEndPoint driverAddress;
@@ -63,9 +63,9 @@ public class SocketHandler
     	
     	driverAddress = new IPEndPoint(ipAddress, port);	
 
-    	thread = new Thread(new ThreadStart(run));
-    	thread.IsBackground = true;
-    	thread.Start();
+    	receiveThread = new Thread(new ThreadStart(run));
+    	receiveThread.IsBackground = true;
+    	receiveThread.Start();
 	
     	sendQueue = Queue.Synchronized(new Queue());
 		sendSignal = new AutoResetEvent(false);
@@ -82,7 +82,7 @@ public class SocketHandler
 		try
 		{
 			Thread.Sleep(200);
-			thread.Abort();
+			receiveThread.Abort();
 		}
 		catch
 		{}
@@ -134,22 +134,22 @@ public class SocketHandler
 					
 					string data = (string)sendQueue.Dequeue();
 					
-			 		byte[] byteData = Encoding.ASCII.GetBytes(data);
-					byte[] byteData2 = new byte[5 + byteData.Length];
+			 		byte[] payload = Encoding.ASCII.GetBytes(data);
+					byte[] frame = new byte[5 + payload.Length];
 						
-					byteData2[3] = (byte) (byteData.Length/256);
-					byteData2[4] = (byte) (byteData.Length % 256);
+					frame[3] = (byte) (payload.Length/256);
+					frame[4] = (byte) (payload.Length % 256);
 						
-					Array.Copy(byteData, 0, byteData2, 5, byteData.Length);
+					Array.Copy(payload, 0, frame, 5, payload.Length);
 						
 					if (DebugPrinter.enableClientLog)
 					{
 						DebugPrinter.Print(LogLevel.socket, "socket send...");
 					}		
 					
-					int sendBytesCount = socket.Send(byteData2, 0, byteData.Length+5, SocketFlags.None);
+					int sendBytesCount = socket.Send(frame, 0, payload.Length+5, SocketFlags.None);
 				
-					if (sendBytesCount < (byteData.Length+5))
+					if (sendBytesCount < (payload.Length+5))
 					{
 						if (DebugPrinter.enableClientLog)
 						{
@@ -315,9 +315,9 @@ public class SocketHandler
 							
 							while (bufferOffset < length)
 							{
-								byte[] buffer2 = new byte[length-bufferOffset];
+								byte[] rest = new byte[length-bufferOffset];
 								
-								receivedBytesCount = socket.Receive(buffer2, length-bufferOffset, SocketFlags.None);
+								receivedBytesCount = socket.Receive(rest, length-bufferOffset, SocketFlags.None);
 								if (receivedBytesCount <= 0)
 									throw new SocketException((int)SocketError.ConnectionReset);	// closed in the middle of the body
 								
@@ -328,7 +328,7 @@ public class SocketHandler
 								
 								for (int i=0; i<receivedBytesCount; i++)
 								{
-									buffer[bufferOffset+i] = buffer2[i];
+									buffer[bufferOffset+i] = rest[i];
 								}
 								bufferOffset += receivedBytesCount;
 							}
