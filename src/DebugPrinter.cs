@@ -27,7 +27,7 @@ namespace pelrorix
 		private const int TRACE_WIDTH = 16;
 
 		static string hextab = "0123456789ABCDEF";
-		static string buf1   = new String(' ', 4+3*TRACE_WIDTH+1+TRACE_WIDTH);
+		static string blankTraceLine = new String(' ', 4+3*TRACE_WIDTH+1+TRACE_WIDTH);
 
 		private static Queue      printQueue  = null;
 		private static Thread     printThread = null;
@@ -114,7 +114,7 @@ namespace pelrorix
 			}
 		}
 
-		private static string sLogLevel(LogLevel l)
+		private static string LogLevelText(LogLevel l)
 		{
 			switch(l)
 			{
@@ -194,7 +194,7 @@ namespace pelrorix
 			string msg;
 			msg = now.Hour.ToString("D2") + ":" + now.Minute.ToString("D2") + ":" + 
 				now.Second.ToString("D2") + "." + now.Millisecond.ToString("D3") +  
-				sLogLevel((LogLevel)level) + s;
+				LogLevelText((LogLevel)level) + s;
 
 			PrintS(msg);
 		}
@@ -245,7 +245,7 @@ namespace pelrorix
 
 			for (int pos = 0; pos < size; pos += TRACE_WIDTH)
 			{
-				line = System.Text.Encoding.ASCII.GetBytes(buf1);
+				line = System.Text.Encoding.ASCII.GetBytes(blankTraceLine);
 				bytePos = overheadLeft;
 
 				int len = size - pos;
